@@ -9,7 +9,7 @@ namespace SmartLMS
     {
         public static string VersionCodeForAndroid => "17";
         public static string VersionCodeForIOS => "1";
-        public static string apiAddress => "https://mobile.portal.example/WEBMOBILE/";
+        public static string apiAddress => Environment.GetEnvironmentVariable("SMARTLMS_API_ADDRESS") ?? "https://mobile.portal.example/WEBMOBILE/";
         public static bool ActivateMobileVerification => false;
         SharedPreferenceHelperClass sp = new SharedPreferenceHelperClass();
         AppComLogic apl = new AppComLogic();

@@ -206,14 +206,16 @@ namespace SmartLMS.Pages
         {
             sharedPref.clearUserSpecificPreferences();
 
-            // The indicator page is pushed first so there is a page to land on. Every page in the
-            // stack is then removed.
-            await Navigation.PushAsync(new ActivityIndicatorPage());
+            // The indicator page is pushed first so there is a page to land on. Every other page
+            // in the stack is then removed.
+            var indicatorPage = new ActivityIndicatorPage();
+            await Navigation.PushAsync(indicatorPage);
             // ToList copies the stack, so removing pages does not change the collection being
             // enumerated.
             foreach (var page in Navigation.NavigationStack.ToList())
             {
-                Navigation.RemovePage(page);
+                if (page != indicatorPage)
+                    Navigation.RemovePage(page);
             }
         }
 

@@ -107,7 +107,7 @@ namespace SmartLMS.Pages
             return false;
         }
 
-        private async Task<bool> GetApplyLeaveDetails()
+        private async Task<bool> GetApplyLeaveDetails(int fyear = 0)
         {
             StartProgressDialog("Please Wait. ", true);
             _userid = sharedPref.USERID.ToString();
@@ -126,6 +126,8 @@ namespace SmartLMS.Pages
                 currYear--;
                 sharedPref.SetFyear(currYear);
             }
+            // A year chosen in the year picker replaces the current leave year.
+            if (fyear > 0) sharedPref.SetFyear(fyear);
 
             // The rest of the load runs only when both the HOD and recommend lookup and the
             // top-month lookup returned a value. Every failing branch closes the progress dialog
@@ -134,7 +136,7 @@ namespace SmartLMS.Pages
                 // These two calls are started without being awaited, so they may still be running
                 // after this method returns.
                 apl.GetLeaveEmployees(_userid);
-                sharedPref.SetLeaveduration(duration: false);
+                sharedPref.SetLeaveduration(false);
                 StartProgressDialog("Please Wait.. ", true);
                 apl.GetLeaveReasons(_userid);
 
@@ -179,6 +181,7 @@ namespace SmartLMS.Pages
                                 return true;
                             }
 
+                            StartProgressDialog("", false);
                             DisplayError("Muster For Employee Does Not Exist ", isshow: true);
                             return false;
                         }
@@ -255,7 +258,7 @@ namespace SmartLMS.Pages
 
         private async Task<bool> IsValidData()
         {
-            if (spinleavetypeselectedval == 0) {
+            if (spinnerLeaveLeaveType.SelectedIndex == 0) {
                 await DisplayAlert("Error", "Please Select a Leave Type", "OK");
                 return false;
             }
@@ -362,7 +365,7 @@ namespace SmartLMS.Pages
             // the reset happens once.
             if (sharedPref.Leaveduration && spinnerLeaveLeaveType != null) {
                 spinnerLeaveLeaveType.SelectedIndex = 0;
-                sharedPref.SetLeaveduration(duration: false);
+                sharedPref.SetLeaveduration(false);
                 StackLayoutForOutdoorDuty.IsVisible = true;
                 StackLayoutReasonSection.IsVisible = true;
                 spinnerOptionalLeave.IsEnabled = true;

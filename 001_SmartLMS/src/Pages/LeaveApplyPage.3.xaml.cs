@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 namespace SmartLMS.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Pages\\LeaveApplyPage.xaml")]
     public partial class LeaveApplyPage : ContentPage
     {
         /// <summary>

@@ -3,18 +3,49 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Xamarin.Forms;
-using SmartLMS.Api;
 using SmartLMS;
-using static SmartLMS.Global.FunctionClass;
 using Newtonsoft.Json;
 using SmartMISDAL.jsonobjects;
 using SmartMISDAL;
-using SharedPref;
 
 namespace SmartLMS.Pages
 {
     public partial class LeaveApplyPage : ContentPage
     {
+        Helper.SharedPreferenceHelperClass sharedPref = new Helper.SharedPreferenceHelperClass();
+        Helper.AppComLogic apl = new Helper.AppComLogic();
+
+        string _userid;
+        string _userType;
+        string _loginId;
+        string _empId;
+        List<objGetEmployeeReturn> empFinancialYEarLeavesList;
+        List<objGetEmployeeReturn> _empCompOffList;
+        List<objGetEmployeeReturn> _selectedEmpCompOffList;
+        List<objOptionalHoliday> objOptionalHolidayList;
+        ObservableCollection<objGetEmployeeReturn> empLeaveEntryData;
+        List<objGetEmpLeaveData> ddleavetype;
+        string ddleavetypeslecteditemval;
+        string totalno_ofdays = "";
+        string spinLeavedayFrom = "Full Day";
+        string spinLeavedayTo = "Full Day";
+        int spinleavedayfromselectedval;
+        int spinleavedaytoselectedval;
+        int spinleavetypeselectedval;
+        string spinleavetypeselectedvalname;
+        string spinOptionalLeave;
+        string OutdoorInTime = "";
+        string OutdoorOutTime = "";
+        int check;
+
+        public LeaveApplyPage()
+        {
+            InitializeComponent();
+            ListViewFinancialYearLeaves.ItemTemplate = CreateLeaveBalanceTemplate();
+            ListViewAppliedLeaves.ItemTemplate = CreateAppliedLeaveTemplate();
+            InitializeControls();
+        }
+
         private async void InitializeControls()
         {
             if (await GetApplyLeaveDetails())
@@ -62,7 +93,7 @@ namespace SmartLMS.Pages
                     {
                         string selectedspinnervalue = (string)spinner.ItemsSource[spinnervalues];
                         sharedPref.SetFyear(Convert.ToInt32(selectedspinnervalue));
-                        await GetApplyLeaveDetails();
+                        await GetApplyLeaveDetails(Convert.ToInt32(selectedspinnervalue));
                         ResetLeaveParameter();
 
 
@@ -247,6 +278,7 @@ namespace SmartLMS.Pages
                                 // first colon decides which extra sections are shown: outdoor duty
                                 // times for OD, optional holiday picker for OH.
                                 string leaveShortName = spinleavetypeselectedvalname.ToString().Split(':')[0].ToString() as string;
+                                StackLayoutReasonSection.IsVisible = true;
                                 if (leaveShortName == "OD")
                                 {
                                     StackLayoutForOutdoorDuty.IsVisible = true;
@@ -533,7 +565,7 @@ namespace SmartLMS.Pages
                                         {
                                             GetLeaveEntry(Convert.ToInt32(sharedPref.EMPID));
                                         }
-                                        ObservableCollection<objGetEmployeeReturn> objNewEmpLeaves = await apl.GetLeaveEntry(sharedPref.USERID.ToString(), sharedPref.Fyear.ToString());
+                                        ObservableCollection<objGetEmployeeReturn> objNewEmpLeaves = await apl.GetLeaveEntry(sharedPref.EMPID.ToString(), sharedPref.Fyear.ToString());
                                         // An empty or null reply leaves the stored list as it was,
                                         // so a previous list stays visible.
                                         if (objNewEmpLeaves != null && objNewEmpLeaves.Count > 0)
@@ -567,6 +599,8 @@ namespace SmartLMS.Pages
                                             spinnerLeaveLeaveType.SelectedIndex = 0;
                                             spinleavetypeselectedvalname = "";
                                             spinleavetypeselectedval = 0;
+                                            spinLeavedayTo = "Full Day";
+                                            spinleavedaytoselectedval = 0;
                                             EdittextLeaveReason.Text = string.Empty;
                                             DisplayError("", false);
                                             List<objGetEmployeeReturn> objNewApp = JsonConvert.DeserializeObject<List<objGetEmployeeReturn>>(resMail);
@@ -699,10 +733,10 @@ namespace SmartLMS.Pages
         /// call runs straight away. For example, the form reset after success runs before the alert
         /// is closed.
         /// </summary>
-        private async void DisplayError(string text, bool isVisible)
+        private async void DisplayError(string text, bool isshow)
         {
 
-            if (isVisible == true)
+            if (isshow == true)
             {
                 await this.DisplayAlert("Alert", text, "OK");
             }

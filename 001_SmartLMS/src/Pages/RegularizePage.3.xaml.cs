@@ -11,6 +11,66 @@ namespace SmartLMS.Pages
 {
 	public partial class RegularizePage : global::Xamarin.Forms.ContentPage
 	{
+		private ScrollView ScrollViewLeaveApply;
+		private StackLayout StackLayout_Menu;
+		private Frame Frame_ViewRegularizedList;
+		private Label LabelViewRegularizedRecords;
+		private Label lblFromDate;
+		private Button Button_DatePickerRegFrom;
+		private DatePicker DatePickerRegFrom;
+		private Label lblToDate;
+		private Button Button_DatePickerRegTo;
+		private DatePicker DatePickerRegTo;
+		private Picker spinnerInTimeOutTimeSelection;
+		private StackLayout StackLayoutInTime;
+		private Button Button_timePickerInTime;
+		private TimePicker _timePickerInTime;
+		private StackLayout StackLayoutOutTime;
+		private Button Button_timePickerOutTime;
+		private TimePicker _timePickerOutTime;
+		private StackLayout StackLayoutShiftListSection;
+		private Picker spinnerShiftList;
+		private Entry EdittextLeaveReason;
+		private Button btnRegularize;
+		private ContentView overlay;
+		private ActivityIndicator ActivityIndicator;
+		private ContentView overlayRegularizedLeaves;
+		private Button btnclose_RegularizedList;
+		private StackLayout StackLayout_ListView_RegularizedList;
+		private ListView ListView_RegularizedList;
+
+		private void __InitComponentRuntime()
+		{
+			global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(RegularizePage));
+			ScrollViewLeaveApply = this.FindByName<ScrollView>("ScrollViewLeaveApply");
+			StackLayout_Menu = this.FindByName<StackLayout>("StackLayout_Menu");
+			Frame_ViewRegularizedList = this.FindByName<Frame>("Frame_ViewRegularizedList");
+			LabelViewRegularizedRecords = this.FindByName<Label>("LabelViewRegularizedRecords");
+			lblFromDate = this.FindByName<Label>("lblFromDate");
+			Button_DatePickerRegFrom = this.FindByName<Button>("Button_DatePickerRegFrom");
+			DatePickerRegFrom = this.FindByName<DatePicker>("DatePickerRegFrom");
+			lblToDate = this.FindByName<Label>("lblToDate");
+			Button_DatePickerRegTo = this.FindByName<Button>("Button_DatePickerRegTo");
+			DatePickerRegTo = this.FindByName<DatePicker>("DatePickerRegTo");
+			spinnerInTimeOutTimeSelection = this.FindByName<Picker>("spinnerInTimeOutTimeSelection");
+			StackLayoutInTime = this.FindByName<StackLayout>("StackLayoutInTime");
+			Button_timePickerInTime = this.FindByName<Button>("Button_timePickerInTime");
+			_timePickerInTime = this.FindByName<TimePicker>("_timePickerInTime");
+			StackLayoutOutTime = this.FindByName<StackLayout>("StackLayoutOutTime");
+			Button_timePickerOutTime = this.FindByName<Button>("Button_timePickerOutTime");
+			_timePickerOutTime = this.FindByName<TimePicker>("_timePickerOutTime");
+			StackLayoutShiftListSection = this.FindByName<StackLayout>("StackLayoutShiftListSection");
+			spinnerShiftList = this.FindByName<Picker>("spinnerShiftList");
+			EdittextLeaveReason = this.FindByName<Entry>("EdittextLeaveReason");
+			btnRegularize = this.FindByName<Button>("btnRegularize");
+			overlay = this.FindByName<ContentView>("overlay");
+			ActivityIndicator = this.FindByName<ActivityIndicator>("ActivityIndicator");
+			overlayRegularizedLeaves = this.FindByName<ContentView>("overlayRegularizedLeaves");
+			btnclose_RegularizedList = this.FindByName<Button>("btnclose_RegularizedList");
+			StackLayout_ListView_RegularizedList = this.FindByName<StackLayout>("StackLayout_ListView_RegularizedList");
+			ListView_RegularizedList = this.FindByName<ListView>("ListView_RegularizedList");
+		}
+
 		[GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
 		private void InitializeComponent()
 		{

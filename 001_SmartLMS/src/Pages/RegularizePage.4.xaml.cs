@@ -2,16 +2,17 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using SmartMISDAL;
 using SmartLMS.ViewModels;
-using SmartLMS.Models;
 using SmartLMS.CustomControls;
 
 namespace SmartLMS.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RegularizePage : ContentPage
     {
         private sealed partial class ca
         {
+            internal object[] parentValues;
+            internal RegularizePage root;
+
             /// <summary>
             /// Builds one list row: seven bound labels in columns 0–6 and a withdraw button in
             /// column 7. Each row gets its own controls, so nothing is shared between rows.

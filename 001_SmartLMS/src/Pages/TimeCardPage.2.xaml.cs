@@ -1,5 +1,4 @@
 using SmartLMS.CustomControls;
-using SmartLMS.DAL;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
@@ -7,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace SmartLMS.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TimeCardPage : ContentPage
     {
         private DatePicker startDatePicker;
@@ -21,13 +19,6 @@ namespace SmartLMS.Pages
         private ContentView popupSubEmpContentView;
         private ListView listviewSubEmpList;
 
-        List<TimeCardView> lstGetTimeCardView = new List<TimeCardView>();
-        public TimeCardPage()
-        {
-            InitializeComponent();
-            Title = "Timecard";
-
-        }
         List<string> pf_SubEmpCodes = new List<string>();
 
         private void InitializeComponent()
@@ -204,7 +195,7 @@ namespace SmartLMS.Pages
                 StyleId = "TimeCardListView",
                 WidthRequest = 1160,
                 RowHeight = 40,
-                ItemTemplate = new DataTemplate(new TimeCardItemTemplate { root = this }.LoadDataTemplate)
+                ItemTemplate = LoadDataTemplate()
             };
             rowsFlex.Children.Add(TimeCardListView);
             tableVertical.Children.Add(rowsFlex);
@@ -273,7 +264,7 @@ namespace SmartLMS.Pages
             {
                 StyleId = "listviewSubEmpList",
                 Header = popupHeader,
-                ItemTemplate = new DataTemplate(new SubEmployeeItemTemplate { root = this }.LoadDataTemplate)
+                ItemTemplate = CreateEmployeeItemTemplate()
             };
             listviewSubEmpList.ItemTapped += ListviewSubEmpList_ItemTapped;
             popupStack.Children.Add(listviewSubEmpList);
@@ -282,77 +273,6 @@ namespace SmartLMS.Pages
 
             gradientStack.Children.Add(absoluteLayout);
             Content = gradientStack;
-        }
-
-        private void StartDatePicker_DateSelected(object sender, DateChangedEventArgs e)
-        {
-            // Keeps the end date on or after the start date. Picking a start date also resets the
-            // end to 29 days later, so choosing 1 Mar gives the range 1 Mar to 30 Mar.
-            endDatePicker.MinimumDate = (DateTime)startDatePicker.Date;
-            endDatePicker.MaximumDate = ((DateTime)startDatePicker.Date).AddDays(29);
-            endDatePicker.Date = ((DateTime)startDatePicker.Date).AddDays(29);
-        }
-        private void EndDatePicker_DateSelected(object sender, DateChangedEventArgs e)
-        {
-            // Picking an end date resets the start to 30 days earlier, one day more than the start
-            // picker allows. Choosing 31 Mar gives 1 Mar to 31 Mar, which is 31 days.
-            startDatePicker.MinimumDate = ((DateTime)endDatePicker.Date).AddDays(-30);
-            startDatePicker.MaximumDate = ((DateTime)endDatePicker.Date);
-            startDatePicker.Date = ((DateTime)endDatePicker.Date).AddDays(-30);
-        }
-        async void ButtonFetch_Clicked(object sender, EventArgs e)
-        {
-            ButtonFetch();
-        }
-
-        async void BtnViewOtherEmployeesTimeCard_Clicked(object sender, EventArgs e)
-        {
-            pf_SubEmpCodes = new List<string>();
-            ActivityIndicator.IsRunning = true;
-            overlay.IsVisible = true;
-
-            // The continuation runs after the lookup has finished, so i.Result returns without
-            // blocking. A faulted lookup throws here, and this handler has no catch around it.
-            await App.DB.GetSubordinateEmployees().ContinueWith(i =>
-            {
-                lstSubEmployees = i.Result;
-                listviewSubEmpList.ItemsSource = lstSubEmployees;
-            });
-
-            // The overlay is only hidden after the list has been filled, so the popup never opens
-            // while the indicator is still showing.
-            ActivityIndicator.IsRunning = false;
-            overlay.IsVisible = false;
-            popupSubEmpContentView.IsVisible = true;
-        }
-
-        async void ListviewSubEmpList_ItemTapped(Object sender, ItemTappedEventArgs e)
-        {
-            try
-            {
-                if (((ListView)sender).SelectedItem != null)
-                {
-                    popupSubEmpContentView.IsVisible = false;
-                    overlay.IsVisible = true;
-                    ActivityIndicator.IsRunning = true;
-
-                    var selectedItem = (SubordinateEmployeesView)e.Item;
-                    // The "ONCE" argument and the picked EmpCode fetch that subordinate's rows for
-                    // the dates currently chosen.
-                    await App.DB.GetViewTimeCard(DateTime.Parse(startDatePicker.Date.ToString()),
-                                                 DateTime.Parse(endDatePicker.Date.ToString()), "ONCE", selectedItem.EmpCode)
-                                                 .ContinueWith(i => { lstGetTimeCardView = i.Result; });
-
-                    // This replaces whatever timecard was shown before, including the user's own.
-                    TimeCardListView.ItemsSource = lstGetTimeCardView;
-
-                    ((ListView)sender).SelectedItem = null;
-
-                    ActivityIndicator.IsRunning = false;
-                    overlay.IsVisible = false;
-                }
-            }
-            catch (Exception ex) { await DisplayAlert("Error", ex.Message, "OK"); }
         }
     }
 }

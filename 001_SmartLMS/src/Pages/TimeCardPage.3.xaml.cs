@@ -1,11 +1,8 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Net.Http;
-using Message = SmartMISDAL.Entities.Message;
-using SmartMISDAL.Dal;
 using Newtonsoft.Json;
 using System.Net.Sockets;
-using SmartLMS.BusinessLayer;
 using SmartLMS.Services;
 using SmartLMS.CustomControls;
 

@@ -1,11 +1,8 @@
-using SmartLMS.BL;
 using SmartLMS.CustomControls;
-using SmartLMS.Properties;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace SmartLMS.Pages {
     [XamlFilePath("Pages\\TimeCardPage.xaml")]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TimeCardPage : ContentPage {
         /// <summary>
         /// Builds the row template for the employee list; each item is bound by the property name

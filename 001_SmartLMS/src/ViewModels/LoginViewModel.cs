@@ -6,8 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using SmartLMS.Helper;
 using Newtonsoft.Json;
-using SmartLMS.Model;
-using SmartMISDAL.Custom;
 using SmartMISDAL;
 
 namespace SmartLMS.ViewModels

@@ -2,14 +2,12 @@ using System.Xml.Serialization;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using SmartLMS.Services;
-using SmartLMS.Models;
 using Xamarin.Essentials;
 using Newtonsoft.Json;
 using Xamarin.Forms.Internals;
 
 namespace SmartLMS.Pages.Unit
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RecommendConsolidatedLeaveView : ContentPage
     {
     }

@@ -101,8 +101,8 @@ namespace SmartLMS.Pages.Unit
             grid.Children.Add(CreateCell("EMPCODE", 150), 0, 0);
             grid.Children.Add(CreateCell("NAME", 150), 1, 0);
             grid.Children.Add(CreateCell("TYPE", 50), 2, 0);
-            // Binding paths are used exactly as the column names are expected to appear on the
-            // item. If a path does not match, the label shows empty text without raising an error.
+            // A DataRow has no property per column, so CreateCell binds through its indexer: each
+            // path must be a column of RECO_REGULARIZATION_DETAIL, or the row throws.
             grid.Children.Add(CreateCell("__invalid_name__01", 50), 3, 0);
             grid.Children.Add(CreateCell("__invalid_name__02", 50), 4, 0);
             grid.Children.Add(CreateCell("__invalid_name__03", 50), 5, 0);
@@ -148,7 +148,7 @@ namespace SmartLMS.Pages.Unit
         static Label CreateCell(string path, double width)
         {
             var label = new Label { HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center, Margin = new Thickness(2), WidthRequest = width, BackgroundColor = Color.FromHex("#ed8404"), FontSize = Device.GetNamedSize(NamedSize.Default, typeof(Label)) };
-            label.SetBinding(Label.TextProperty, path);
+            label.SetBinding(Label.TextProperty, "[" + path + "]");
             return label;
         }
 

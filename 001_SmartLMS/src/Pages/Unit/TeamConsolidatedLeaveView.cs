@@ -33,6 +33,7 @@ namespace SmartLMS.Pages.Unit
         public TeamConsolidatedLeaveView ()
 		{
             InitializeComponent();
+            listviewRECConsolidatedLeaveList.ItemTemplate = CreateLoadDataTemplate();
             InitializeControlsForHODCosolidatedLeaveView();
             
         }
@@ -70,7 +71,7 @@ namespace SmartLMS.Pages.Unit
             // sent to the service takes the form "Mar 2024": a three-letter month name, a space,
             // then the four-digit year.
             string Monthyear = Convert.ToDateTime("1-" + month).ToString("MMM") + " " + Convert.ToString(year);
-            ObservableCollection<objConsolidatedLeaveView> lstConsolidatedLeaveList = await apl.GetEmpUnderHOD_Recommend_ConsolidatedLeaveView(sharedPref.USERID, Monthyear);
+            ObservableCollection<objConsolidatedLeaveView> lstConsolidatedLeaveList = await apl.GetEmpUnderHOD_Recommend_ConsolidatedLeaveView(sharedPref.EMPID, Monthyear);
             
             if (lstConsolidatedLeaveList != null && lstConsolidatedLeaveList.Count > 0)
             {

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace SmartLMS.Pages.Unit
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class TeamConsolidatedRegView : ContentPage
 	{
 		/// <summary>

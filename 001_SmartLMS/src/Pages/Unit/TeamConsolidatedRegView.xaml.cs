@@ -24,6 +24,7 @@ namespace SmartLMS.Pages.Unit
         public TeamConsolidatedRegView()
         {
             InitializeComponent();
+            listviewRECConsolidatedRegList.ItemTemplate = CreateRegisterRowTemplate();
             InitializeControlsForRecommendConsolidatedRegView();
         }
 

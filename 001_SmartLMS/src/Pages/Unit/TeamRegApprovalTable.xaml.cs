@@ -136,7 +136,7 @@ namespace SmartLMS.Pages.Unit
                 TextBoxRejectReason.Text = string.Empty;
                 // These values are kept on the page so ButtonRejectReason_Clicked can send them
                 // once a reason is typed.
-                RejectReason_RecordId = selecteditem.LeaveEntryId;
+                RejectReason_RecordId = selecteditem.RecordId;
                 RejectReason_empid = selecteditem.empid;
             }
         }
