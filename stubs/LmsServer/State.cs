@@ -161,24 +161,27 @@ namespace LmsServer
             TimeSpan start = TimeSpan.Parse(s.Start, Inv), end = TimeSpan.Parse(s.End, Inv);
             var (i, o) = InOut(e, d);
             var row = new SmartMISDAL.jsonobjects.objGetTimeCardreturn { Date = Iso(d), TDate = Iso(d), Empid = e.EmpId.ToString(), LocId = e.Location.ToString(), Shiftcode = s.Code, Intime = Hm(i), Outtime = Hm(o) };
-            if (i > start) row.Late = Hm(i - start);
-            if (o < end) row.Early = Hm(end - o);
+            var l = LeaveOn(e, d);
+            var h = HolidayOn(d);
+            bool off = h != null || IsWeekOff(e, d);
+            if (!off && i > start) row.Late = Hm(i - start);
+            if (!off && o < end) row.Early = Hm(end - o);
             if (i != null && o != null && o > i)
             {
                 row.WorkHrs = Hm(o - i);
                 var core = (o < end ? o.Value : end) - (i > start ? i.Value : start);
                 row.CoreHrs = Hm(core > TimeSpan.Zero ? core : TimeSpan.Zero);
-                if (o - i > end - start) { row.Overtime = Hm(o - i - (end - start)); row.OTStatus = "OT"; }
+                // On a weekly off or holiday all the time worked is overtime.
+                var ot = off ? o - i : o - i - (end - start);
+                if (ot > TimeSpan.Zero) { row.Overtime = Hm(ot); row.OTStatus = "OT"; }
             }
-            var l = LeaveOn(e, d);
-            var h = HolidayOn(d);
             if (l != null)
             {
                 row.AttStatus = l.Type.Code;
                 row.Status = l.Type.Name + (d == l.From && l.Half1 != 0 || d == l.To && l.Half2 != 0 ? " (half day)" : "");
             }
             else if (h != null) { row.AttStatus = "HL"; row.Status = h.Name; }
-            else if (IsWeekOff(e, d)) { row.AttStatus = "WO"; row.Status = "Week Off"; }
+            else if (off) { row.AttStatus = "WO"; row.Status = "Week Off"; }
             else if (i != null && o != null) { row.AttStatus = "P"; row.Status = "Present"; }
             else if (i != null || o != null) { row.AttStatus = "MP"; row.Status = "Missed Punch"; }
             else if (d <= DateTime.Today) { row.AttStatus = "A"; row.Status = "Absent"; }
@@ -214,14 +217,14 @@ namespace LmsServer
         }
 
         /// <summary>The leave rules: "True-..." or "False-reason" (no other '-' in the text).</summary>
-        public string LeaveRules(Emp e, LeaveType t, DateTime? from, DateTime? to, double days, LeaveEntry except = null)
+        public string LeaveRules(Emp e, LeaveType t, DateTime? from, DateTime? to, double days)
         {
             if (e == null) return "False-Employee not found";
             if (t == null) return "False-Please select a valid leave type";
             if (from == null || to == null) return "False-Invalid leave dates";
             if (from > to) return "False-From date is after To date";
             if (days <= 0) return "False-No working days in the selected period";
-            var clash = Leaves.FirstOrDefault(l => l != except && l.EmpId == e.EmpId && l.Status != "Rejected" && l.From <= to && l.To >= from);
+            var clash = Leaves.FirstOrDefault(l => l.EmpId == e.EmpId && l.Status != "Rejected" && l.From <= to && l.To >= from);
             if (clash != null) return $"False-{clash.Type.Code} already applied from {Text(clash.From)} to {Text(clash.To)}";
             if (t.Code == "OH" && (from != to || !Holidays.Any(h => h.Date == from && h.Type == "Optional")))
                 return "False-Optional holiday can be taken only on an optional holiday";

@@ -12,5 +12,20 @@ namespace SmartLMS.Tests
             Environment.SetEnvironmentVariable("SMARTLMS_NETWORK", "none");
             Assert.Contains("No internet Connectivity!!!", Screen.Start().Text);
         }
+
+        [Fact]
+        public void Sign_in_checks_the_fields_and_the_password_then_opens_the_dashboard()
+        {
+            var phone = Screen.Start();
+            Assert.Contains("Please fill in User Id / Password", phone.Do("tap 3"));
+            phone.Do("type 1 emp1");
+            phone.Do("type 2 wrong");
+            Assert.Contains("Invalid Credentials", phone.Do("tap 3"));
+            phone.Do("type 2 Emp1@123");
+            var home = phone.Do("tap 3");
+            Assert.Contains("[DashboardContentPage]", home);
+            Assert.Contains("Asha Patil", home);
+            Assert.Contains("Engineer ( emp1 )", home);
+        }
     }
 }
