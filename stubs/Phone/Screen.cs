@@ -91,7 +91,7 @@ namespace Phone
         }
 
         // Runs on this thread as the phone's main thread, then lets the app settle.
-        void OnMain(Action action)
+        public void OnMain(Action action)
         {
             var before = SynchronizationContext.Current;
             MainQueue.Thread = Thread.CurrentThread;

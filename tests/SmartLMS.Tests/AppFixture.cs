@@ -32,9 +32,11 @@ namespace SmartLMS.Tests
             Environment.SetEnvironmentVariable("SMARTLMS_GPS", null);
         }
 
-        /// <summary>Starts the app and signs in through the sign-in page: the dashboard shell shows.</summary>
+        /// <summary>Starts the app on a new, empty phone and signs in through the sign-in page: the
+        /// dashboard shell shows.</summary>
         protected static Screen SignIn(string loginId, string password)
         {
+            Environment.SetEnvironmentVariable("SMARTLMS_DEVICE_DIR", Directory.CreateTempSubdirectory("smartlms-phone-").FullName);
             var phone = Screen.Start();
             phone.Do("type 1 " + loginId);
             phone.Do("type 2 " + password);
