@@ -64,6 +64,8 @@ namespace SmartLMS.Services
         /// </summary>
         public void OnLocationChanged(Location location, string spunch, List<objGeoParamsReturn> _objGeoParamsReturn)
         {
+            if (location == null)
+                throw new ArgumentNullException(nameof(location));
             var fence = geofenceList.FirstOrDefault(f => Location.CalculateDistance(location, f.Centre, DistanceUnits.Kilometers) * 1000 <= FenceRadiusInMetres);
             Device.BeginInvokeOnMainThread(async () => await RecordPunch(location, spunch, fence.FenceId, fence.Name));
         }
