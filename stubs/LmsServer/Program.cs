@@ -100,7 +100,8 @@ namespace LmsServer
             };
         }
         static void SetDay(objConsolidatedLeaveView row, int day, string v) => typeof(objConsolidatedLeaveView).GetProperty("__invalid_name__" + day.ToString("00")).SetValue(row, v);
-        static DateTime MonthOf(string s) { var d = State.ParseDate(s) ?? DateTime.Today; return new DateTime(d.Year, d.Month, 1); }
+        // A month the server cannot read matches no data (year 1: no muster, no regularizations).
+        static DateTime MonthOf(string s) { var d = State.ParseDate(s) ?? DateTime.MinValue; return new DateTime(d.Year, d.Month, 1); }
 
         static void Map(WebApplication app)
         {
@@ -168,7 +169,7 @@ namespace LmsServer
             // ---- dashboard, holidays, time card, employees ----
             Post<objGetEmployeeReturn>(app, "Dashboard_WidgetData", o =>
             {
-                var e = S.Find(o.empid);
+                var e = S.Emp(Int(o.empid));
                 var r = new objGetEmployeeReturn { empid = o.empid, UserType = o.UserType, InfoHLCount = "-1", InfoTCCount = "-1", InfoPLCount = "-1", InfoRegCount = "-1" };
                 if (e == null) return J(r);
                 var today = DateTime.Today;
@@ -201,7 +202,7 @@ namespace LmsServer
             });
             Post<objGetTimeCard>(app, "GetTimeCard", o =>
             {
-                var e = S.Find(o.empid);
+                var e = S.Emp(Int(o.empid));
                 if (e == null) return "[]";
                 var rows = new List<objGetTimeCardreturn>();
                 for (var d = o.startOfMonth.Date; d <= o.endOfMonth.Date && rows.Count < 400; d = d.AddDays(1)) rows.Add(S.Day(e, d));
@@ -229,17 +230,17 @@ namespace LmsServer
             Post<objGetBindLeaveCode>(app, "GetLeaveReasons", o => J(S.Seed.LeaveReasons));
             Post<objGetBindLeaveCode>(app, "GetBindLeaveCode", o =>
             {
-                var e = S.Find(o.Empid) ?? S.Find(o.Userid);
+                var e = S.Emp(Int(o.Empid)) ?? S.Find(o.Userid);
                 return e == null ? "[]" : J(S.Seed.LeaveTypes.Select(t => new { Empid = e.EmpId, Leaveid = t.Id, LeaveCode = t.Code, LeaveName = t.Code + ":" + t.Name }));
             });
             Post<objGetBindLeaveCode>(app, "GetEmpExistinMuster", o =>
             {
-                var e = S.Find(o.Empid);
+                var e = S.Emp(Int(o.Empid));
                 return !S.MusterExists(e, Int(o.Fyear)) ? "[]" : J(S.Seed.LeaveTypes.Select(t => new { Empid = e.EmpId, Leaveid = t.Id, LeaveCode = t.Code, LeaveName = t.Code + ":" + t.Name }));
             });
             Post<objGetEmployeeReturn>(app, "GetEmpYearLeaveList", o =>
             {
-                var e = S.Find(o.empid);
+                var e = S.Emp(Int(o.empid));
                 int fy = Int(o.Fyear);
                 if (!S.MusterExists(e, fy)) return "[]";
                 return J(S.Seed.LeaveTypes.Where(t => !t.NoBalance).Select(t =>
@@ -251,18 +252,18 @@ namespace LmsServer
             });
             Post<objGetEmployeeReturn>(app, "GetEmpCooffList", o =>
             {
-                var e = S.Find(o.empid);
+                var e = S.Emp(Int(o.empid));
                 return e == null ? "[]" : J(S.CompOffs(e).Select(c => new objGetEmployeeReturn { empid = e.EmpId.ToString(), CoDate = State.Iso(c.Date), Days = State.Num(c.Days), AvailDays = State.Num(c.Availed) }));
             });
             Post<objGetEmployeeReturn>(app, "GetLeaveEntry", o =>
             {
-                var e = S.Find(o.empid);
+                var e = S.Emp(Int(o.empid));
                 int fy = Int(o.Fyear);
                 return e == null ? "[]" : J(S.Leaves.Where(l => l.EmpId == e.EmpId && (fy == 0 || S.FyOf(l.From) == fy)).OrderByDescending(l => l.From).Select(LeaveRow));
             });
             Post<objGetBindLeaveCode>(app, "GetOptionalHoliday", o =>
             {
-                var e = S.Find(o.Empid) ?? S.Find(o.Loginid);
+                var e = S.Emp(Int(o.Empid)) ?? S.Find(o.Loginid);
                 int fy = S.FyOf(DateTime.Today);
                 return J(S.Holidays.Where(h => h.Type == "Optional" && S.FyOf(h.Date) == fy && !S.Leaves.Any(l => e != null && l.EmpId == e.EmpId && l.Status != "Rejected" && l.From <= h.Date && l.To >= h.Date))
                     .OrderBy(h => h.Date).Select(h => new objOptionalHoliday { DateText = h.Date.ToString("dd-MMM-yyyy", Inv) + " " + h.Name, Date = State.Iso(h.Date) }));
@@ -271,14 +272,14 @@ namespace LmsServer
             {
                 DateTime? from = State.ParseDate(o.leavedatefrom), to = State.ParseDate(o.leavedateto);
                 if (from == null || to == null) return null;
-                return Str(S.WohlCount(S.Find(o.empid) ?? new Emp(), from.Value, to.Value).ToString());
+                return Str(S.WohlCount(S.Emp(Int(o.empid)) ?? new Emp(), from.Value, to.Value).ToString());
             });
             Post<objGetEmployeeReturn>(app, "applyleaverequest1", o => J(S.Type(o.ddleavetypeslecteditemval) != null));
             Post<objGetEmployeeReturn>(app, "LeaveRulesCheck", o =>
-                Str(S.LeaveRules(S.Find(o.empid), S.Type(o.LeaveId), State.ParseDate(o.sFromDate), State.ParseDate(o.sTodate), Dbl(o.Days))));
+                Str(S.LeaveRules(S.Emp(Int(o.empid)), S.Type(o.LeaveId), State.ParseDate(o.sFromDate), State.ParseDate(o.sTodate), Dbl(o.Days))));
             Post<objGetEmployeeReturn>(app, "LeaveEntry_IULeaveEntry", o =>
             {
-                var e = S.Find(o.empid);
+                var e = S.Emp(Int(o.empid));
                 var t = S.Type(o.LeaveId);
                 DateTime? from = State.ParseDate(o.sFromDate), to = State.ParseDate(o.sTodate);
                 string check = S.LeaveRules(e, t, from, to, Dbl(o.Caldays));
@@ -304,7 +305,7 @@ namespace LmsServer
             });
             Post<objGetEmployeeReturn>(app, "LeaveEntry_COFFAvail", o =>
             {
-                var e = S.Find(o.empid);
+                var e = S.Emp(Int(o.empid));
                 var co = State.ParseDate(o.Scodate);
                 double days = Dbl(o.Caldays);
                 var c = e == null || co == null ? default : S.CompOffs(e).FirstOrDefault(x => x.Date == co.Value.Date);
@@ -315,7 +316,7 @@ namespace LmsServer
             Post<objGetEmployeeReturn>(app, "LeaveEntry_CancelLeaveRequest", o =>
             {
                 var l = S.Leaves.FirstOrDefault(x => x.Id.ToString() == o.LeaveEntryId);
-                var owner = S.Find(o.empid);
+                var owner = S.Emp(Int(o.empid));
                 if (l == null || owner != null && owner.EmpId != l.EmpId) return Str("Leave entry not found");
                 var e = S.Emp(l.EmpId);
                 if (l.Status == "Pending")
@@ -334,7 +335,8 @@ namespace LmsServer
             });
 
             // ---- approvals and consolidated views ----
-            Post<objGetEmployeeReturn>(app, "LeaveApprovalREC_GetRA1PendingLeaveApproval", o => JJ(S.LeaveQueue(S.Find(o.empid), "REC").Select(LeaveRow)));
+            // The approver's lists and views take its EMPID (empid), nothing else.
+            Post<objGetEmployeeReturn>(app, "LeaveApprovalREC_GetRA1PendingLeaveApproval", o => JJ(S.LeaveQueue(S.Emp(Int(o.empid)), "REC").Select(LeaveRow)));
             Post<objGetEmployeeReturn>(app, "LeaveApprovalRec_ApproveReject", o =>
             {
                 var l = S.Leaves.FirstOrDefault(x => x.Id.ToString() == o.LeaveEntryId);
@@ -342,13 +344,14 @@ namespace LmsServer
                 bool ok = text != State.LeaveNotAwaiting;
                 return JJ(new objGetEmployeeReturn { LeaveEntryId = o.LeaveEntryId, empid = o.empid, Status = l?.Status, IsLeaveProceessSuccesful = ok ? "True" : "False", ErrorReason = ok ? null : text });
             });
-            Post<objGetEmployeeReturn>(app, "HODLeaveApproval_GetLeaveHOD", o => J(S.LeaveQueue(S.Find(o.empid), "HOD").Select(LeaveRow)));
+            Post<objGetEmployeeReturn>(app, "HODLeaveApproval_GetLeaveHOD", o => J(S.LeaveQueue(S.Emp(Int(o.empid)), "HOD").Select(LeaveRow)));
             Post<objGetEmployeeReturn>(app, "HODApproveRejectLeave", o =>
                 Str(S.ActLeave(S.Leaves.FirstOrDefault(x => x.Id.ToString() == o.LeaveEntryId), S.Find(o.UserId), "HOD", o.Command, o.RejHODReason)));
             Post<objGetEmployeeReturn>(app, "GetEmpUnderHOD_Recommend_ConsolidatedLeaveView", o =>
             {
                 var first = MonthOf(o.FromDate);
-                return JJ(S.Reportees(S.Find(o.empid)).OrderBy(e => e.EmpCode).Select((e, i) =>
+                // Drawn from the leave muster: reportees without one for that financial year have no row.
+                return JJ(S.Reportees(S.Emp(Int(o.empid))).Where(e => S.MusterExists(e, S.FyOf(first))).OrderBy(e => e.EmpCode).Select((e, i) =>
                 {
                     var row = new objConsolidatedLeaveView { ID = i + 1, EMPID = e.EmpId, CODE = e.EmpCode, EMPCODE = e.EmpCode, NAME = e.Name, Employee_Name = e.Name };
                     for (var d = first; d.Month == first.Month; d = d.AddDays(1))
@@ -365,7 +368,7 @@ namespace LmsServer
                 var last = first.AddMonths(1).AddDays(-1);
                 var names = new Dictionary<string, string> { ["INTIME"] = "IN", ["OUTTIME"] = "OUT", ["INOUTTIME"] = "INOUT", ["WEEKOFF"] = "WO", ["SHIFT"] = "SHIFT" };
                 var rows = new List<objConsolidatedLeaveView>();
-                foreach (var e in S.Reportees(S.Find(o.empid)).OrderBy(e => e.EmpCode))
+                foreach (var e in S.Reportees(S.Emp(Int(o.empid))).OrderBy(e => e.EmpCode))
                     foreach (var g in S.Regs.Where(r => r.EmpId == e.EmpId && r.From <= last && r.To >= first).GroupBy(r => r.Op))
                     {
                         var row = new objConsolidatedLeaveView { ID = rows.Count + 1, EMPID = e.EmpId, CODE = e.EmpCode, EMPCODE = e.EmpCode, NAME = e.Name, Employee_Name = e.Name, TYPE = names.GetValueOrDefault(g.Key, g.Key) };
@@ -375,10 +378,10 @@ namespace LmsServer
                     }
                 return JJ(rows);
             });
-            Post<objGetEmployeeReturn>(app, "RegApprovalREC_GetPendingRecREGApproval", o => JJ(S.RegQueue(S.Find(o.empid), "REC").Select(RegRow)));
+            Post<objGetEmployeeReturn>(app, "RegApprovalREC_GetPendingRecREGApproval", o => JJ(S.RegQueue(S.Emp(Int(o.empid)), "REC").Select(RegRow)));
             Post<objGetEmployeeReturn>(app, "RegApprovalREC_ApproveReject", o =>
                 J(S.ActReg(S.Regs.FirstOrDefault(x => x.Id.ToString() == o.RecordId), S.Find(o.UserId), "REC", o.Command, o.Reason)));
-            Post<objGetEmployeeReturn>(app, "Reg_GetHodRegApprovalList", o => JJ(S.RegQueue(S.Find(o.empid), "HOD").Select(RegRow)));
+            Post<objGetEmployeeReturn>(app, "Reg_GetHodRegApprovalList", o => JJ(S.RegQueue(S.Emp(Int(o.empid)), "HOD").Select(RegRow)));
             Post<objGetEmployeeReturn>(app, "Reg_HODApproveRejectRegularization", o =>
                 Str(S.ActReg(S.Regs.FirstOrDefault(x => x.Id.ToString() == o.RecordId), S.Find(o.UserId), "HOD", o.Command, o.RejHODReason)));
 
@@ -388,12 +391,12 @@ namespace LmsServer
             Post<objGetEmployeeReturn>(app, "Reg_IUManualSanctionEntry", o => Str(ApplyReg(o)));
             Post<objGetEmployeeReturn>(app, "Reg_GetManualSanctionEntry", o =>
             {
-                var e = S.Find(o.empid);
+                var e = S.Emp(Int(o.empid));
                 return JJ(S.Regs.Where(r => e != null && r.EmpId == e.EmpId).OrderByDescending(r => r.From).Select(RegRow));
             });
             Post<objGetEmployeeReturn>(app, "Reg_InformByMail", o =>
             {
-                var e = S.Find(o.empid);
+                var e = S.Emp(Int(o.empid));
                 int n = 0;
                 if (e != null && Same(o.ProceedFlag, "True"))
                     foreach (var r in S.Regs.Where(r => r.EmpId == e.EmpId && !r.Notified && Same(r.MailTo, o.MailTo)))
@@ -438,7 +441,7 @@ namespace LmsServer
         /// <summary>A regularization request: "True-message-mail to" or "False-reason".</summary>
         static string ApplyReg(objGetEmployeeReturn o)
         {
-            var e = S.Find(o.empid);
+            var e = S.Emp(Int(o.empid));
             if (e == null) return "False-Employee not found";
             DateTime? from = State.ParseDate(o.sFromDate), to = State.ParseDate(o.sTodate);
             if (from == null || to == null) return "False-Invalid dates";

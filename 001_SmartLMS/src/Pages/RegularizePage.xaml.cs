@@ -179,7 +179,7 @@ namespace SmartLMS.Pages
                 }
                 else
                 {
-                    await DisplayAlert("Alert", "Please select 'From Date' first", "OK");
+                    await Application.Current.MainPage.DisplayAlert("Alert", "Please select 'From Date' first", "OK");
                     DatePickerRegTo.Unfocus();
                 }
 
@@ -418,7 +418,7 @@ namespace SmartLMS.Pages
                     // rewrites the dates in place; RegularizationEntryList keeps the objects as
                     // the service returned them.
                     GenerateRegularizedRecordsView(JsonConvert.DeserializeObject<ObservableCollection<objGetEmployeeReturn>>(sharedPref.serializedEmpRegularizedManualEntryList));
-                    await DisplayAlert("Message", "Removed Successfully for " + selectedLocation.FromDate.ToString().Trim() + " - " + selectedLocation.OprType.ToString().Trim(), "OK");
+                    await Application.Current.MainPage.DisplayAlert("Message", "Removed Successfully for " + selectedLocation.FromDate.ToString().Trim() + " - " + selectedLocation.OprType.ToString().Trim(), "OK");
                     RegularizationEntryList = _RegularizedEntryList;
                 }
                 else
@@ -477,7 +477,7 @@ namespace SmartLMS.Pages
         private async void DisplayError(String text, bool isVisible)
         {
             if (isVisible)
-                await DisplayAlert("Alert", text, "OK");
+                await Application.Current.MainPage.DisplayAlert("Alert", text, "OK");
         }
 
         private bool CheckDate(String date)
