@@ -151,6 +151,11 @@ namespace SmartLMS.Tests
             Fill(phone, from, to, "CL:Casual Leave");
             Assert.Contains("0 Select leave type |", phone.Do($"date {Number(phone, "Full Day") + 1} {to:yyyy-MM-dd}"));
             Assert.Contains("Please Select a Leave Type", Apply(phone, "Family function"));
+            phone.Do("OK");
+            // A new To date clears the type too, and the total follows the new range.
+            Fill(phone, from, to, "CL:Casual Leave");
+            Assert.Contains("0 Select leave type |", phone.Do($"date {Number(phone, "Full Day") + 3} {from:yyyy-MM-dd}"));
+            Assert.Contains("Total no.of days : 1\n", phone.Do($"pick {Number(phone, "Select leave type")} CL:Casual Leave"));
             Assert.Empty(S.Leaves);
         }
 

@@ -44,6 +44,16 @@ namespace SmartLMS.Tests
         }
 
         [Fact]
+        public void Fetch_with_untouched_pickers_shows_the_range_on_screen()
+        {
+            var phone = SignIn("emp1", "Emp1@123");
+            Tap(phone, "  TimeCard");
+            Xamarin.Essentials.Preferences.Remove("_FromDate");
+            Xamarin.Essentials.Preferences.Remove("_ToDate");
+            Assert.Contains($"list, {DateTime.Today.Day} rows", Tap(phone, "icons8_go_50.png"));
+        }
+
+        [Fact]
         public void Find_employee_lists_the_reportees_and_shows_the_tapped_ones_card()
         {
             PunchToday(1001, "05:51");

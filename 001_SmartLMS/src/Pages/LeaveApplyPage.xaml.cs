@@ -199,6 +199,7 @@ namespace SmartLMS.Pages
                 // handler shows an alert but does not change the date.
                 DatePickerLeaveTo.Unfocused += async (sender, e) =>
                 {
+                    ResetLeaveParameter();
                     if (CheckDate(Convert.ToString(DatePickerLeaveFrom.Date)))
                     {
                         if (CheckDate(Convert.ToString(DatePickerLeaveTo.Date)) == true)

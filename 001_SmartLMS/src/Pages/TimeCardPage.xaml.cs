@@ -164,10 +164,8 @@ namespace SmartLMS.Pages
                 }
             TimeCardListView.ItemsSource = null;
 
-            // Fetch reads the range saved by the date picker handlers, not the pickers directly,
-            // so it relies on a picker having been changed at least once.
-            DateTime fromdate = Convert.ToDateTime(sharedPref.FromDate);
-            DateTime todate = Convert.ToDateTime(sharedPref.ToDate);
+            DateTime fromdate = startDatePicker.Date;
+            DateTime todate = endDatePicker.Date;
 
 
             //Getting data to Time card Listview
