@@ -14,7 +14,8 @@ CREATE TABLE RECO_REGULARIZATION_DETAIL (EMPCODE varchar(20) NOT NULL, NAME varc
     __invalid_name__25 varchar(10), __invalid_name__26 varchar(10), __invalid_name__27 varchar(10), __invalid_name__28 varchar(10), __invalid_name__29 varchar(10), __invalid_name__30 varchar(10),
     __invalid_name__31 varchar(10));
 
--- The month's time card (December 2021): per day overtime (OT), shift (SS) and status (STAT).
+-- A month's time card, one table a month named TIMEmmyyyy (here December 2021): per day overtime
+-- (OT), shift (SS) and status (STAT).
 CREATE TABLE TIME122021 (EMPCODE varchar(20) NOT NULL PRIMARY KEY,
     DAY01OT varchar(10), DAY02OT varchar(10), DAY03OT varchar(10), DAY04OT varchar(10), DAY05OT varchar(10), DAY06OT varchar(10), DAY07OT varchar(10), DAY08OT varchar(10),
     DAY09OT varchar(10), DAY10OT varchar(10), DAY11OT varchar(10), DAY12OT varchar(10), DAY13OT varchar(10), DAY14OT varchar(10), DAY15OT varchar(10), DAY16OT varchar(10),

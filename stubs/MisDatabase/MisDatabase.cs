@@ -5,7 +5,9 @@
 //   SMARTMIS_PROVIDER    MisDatabase.MisProviderFactory, MisDatabase
 //   SMARTMIS_CONNECTION  a SQLite connection string, e.g. "Data Source=/tmp/run/mis.db"
 // A new or empty database file gets the schema (mis.sql, from 002_SmartMISDAL/Schema) and the
-// seed rows (seed.sql), both beside this assembly, when it is first opened.
+// seed rows (seed.sql), both beside this assembly, when it is first opened; their month's time
+// card table (TIME122021) is made the current month's, as the MIS server keeps one a month.
+using System;
 using System.Data.Common;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -36,7 +38,7 @@ namespace MisDatabase
                 return;
             string dir = Path.GetDirectoryName(typeof(MisConnection).Assembly.Location);
             using var tx = BeginTransaction();
-            using var setup = new SqliteCommand(File.ReadAllText(Path.Combine(dir, "mis.sql")) + File.ReadAllText(Path.Combine(dir, "seed.sql")), this, tx);
+            using var setup = new SqliteCommand((File.ReadAllText(Path.Combine(dir, "mis.sql")) + File.ReadAllText(Path.Combine(dir, "seed.sql"))).Replace("TIME122021", "TIME" + DateTime.Today.ToString("MMyyyy")), this, tx);
             setup.ExecuteNonQuery();
             tx.Commit();
         }

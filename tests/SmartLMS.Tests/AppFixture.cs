@@ -15,12 +15,15 @@ namespace SmartLMS.Tests
     /// </summary>
     public abstract class AppTest
     {
-        static readonly string server = LmsServer.Host.Start(0).Urls.First();
+        static Microsoft.AspNetCore.Builder.WebApplication host = LmsServer.Host.Start(0);
+        static readonly string server = host.Urls.First();
+        static bool down;
         protected readonly string Device;
 
         protected AppTest()
         {
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("en-IN");
+            if (down) { host = LmsServer.Host.Start(new Uri(server).Port); down = false; }
             LmsServer.Host.Reset();
             Device = Directory.CreateTempSubdirectory("smartlms-phone-").FullName;
             Environment.SetEnvironmentVariable("SMARTLMS_API_ADDRESS", server + "/");
@@ -64,6 +67,13 @@ namespace SmartLMS.Tests
                         return n;
             }
             throw new Xunit.Sdk.XunitException("no view with \"" + text + "\" on\n" + phone.Text);
+        }
+
+        /// <summary>Stops the LMS server, as a network failure would: the app's calls fail until the next test.</summary>
+        protected static void ServerDown()
+        {
+            host.StopAsync().GetAwaiter().GetResult();
+            down = true;
         }
 
         /// <summary>Taps the view that shows the text.</summary>

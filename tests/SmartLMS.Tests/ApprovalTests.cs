@@ -144,6 +144,23 @@ namespace SmartLMS.Tests
             Assert.Contains($"Rejected by {S.Find(login).Name}: team short", File.ReadAllText(Path.Combine(Device, "outbox.txt")));
         }
 
+        [Theory]
+        [InlineData("Leave Approval (Recommend)", false)]
+        [InlineData("Regularization Approval (Recommend)", true)]
+        public void Recommender_approve_or_reject_that_gets_no_reply_leaves_the_page_usable(string item, bool reg)
+        {
+            var phone = Switch(reg ? ApplyReg(RegDay) : ApplyLeave(LeaveDay), "rec1", "Rec1@123", item);
+            Row(phone);
+            ServerDown();
+            Assert.DoesNotContain("(busy)", phone.Do("Approve"));
+            Row(phone);
+            phone.Do("Reject");
+            phone.Do($"type {Number(phone, "] entry \"")} team short");
+            var s = Tap(phone, "button \"Reject\"");
+            Assert.DoesNotContain("(busy)", s);
+            Assert.Contains("team short", s); // the reason stays for another try
+        }
+
         [Fact]
         public void Approving_a_leave_pulled_back_meanwhile_shows_the_server_reason()
         {

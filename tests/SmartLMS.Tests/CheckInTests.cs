@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Phone;
 using Xamarin.Essentials;
@@ -48,6 +49,18 @@ namespace SmartLMS.Tests
             Assert.Contains("Completed Successfully", phone.Do("OK"));
             Assert.Contains("[DashboardPage]", phone.Do("OK"));
             Assert.Matches(Time, TodayOnTimeCard(phone));
+        }
+
+        [Fact]
+        public void Manual_geotag_whose_punch_is_refused_says_so()
+        {
+            Environment.SetEnvironmentVariable("SMARTLMS_GPS", HeadOffice);
+            var phone = Dashboard("emp1", "Emp1@123");
+            Tap(phone, "Manual Check In");
+            var s = LmsServer.Host.State;
+            lock (s) s.Emps.First(e => e.LoginId == "emp1").LoginId = "asha"; // the punch goes by login id
+            phone.Do("row " + Number(phone, "list,") + " 1");
+            Assert.Contains("Something went wrong while Check In", phone.Do("OK"));
         }
 
         [Fact]

@@ -102,6 +102,11 @@ namespace SmartLMS.Tests
             Assert.Contains("Viewing Holiday List for " + year, list);
             Assert.Contains("26-Jan-" + year, list);
             Assert.DoesNotContain("26-Jan-" + (year + 1), list);
+            // Without the server neither the holidays nor the years load, and the page stays usable.
+            ServerDown();
+            Assert.DoesNotContain("(busy)", phone.Do("pick " + Number(phone, "picker") + " 1"));
+            phone.Do("back");
+            Assert.DoesNotContain("(busy)", Tap(phone, "Holidays left in"));
         }
     }
 }

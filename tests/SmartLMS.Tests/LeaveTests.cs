@@ -64,7 +64,10 @@ namespace SmartLMS.Tests
             Assert.Contains("Total no.of days : " + (days - 1) + "\n", s);
             Assert.DoesNotContain("Select In Time", s);
             Assert.Contains("Select In Time", phone.Do($"pick {Number(phone, "Select leave type")} OD:Outdoor Duty"));
-            Assert.DoesNotContain("Enter Reason", phone.Do($"pick {Number(phone, "Select leave type")} OH:Optional Holiday"));
+            s = phone.Do($"pick {Number(phone, "Select leave type")} OH:Optional Holiday");
+            Assert.DoesNotContain("Enter Reason", s);
+            Assert.DoesNotContain("Select In Time", s);
+            Assert.Matches(@"items: 0 Select;[^\n]*\(disabled\)", phone.Do($"pick {Number(phone, "Select leave type")} OD:Outdoor Duty"));
             Assert.Contains("Enter Reason", phone.Do($"pick {Number(phone, "Select leave type")} CL:Casual Leave"));
         }
 
@@ -196,6 +199,10 @@ namespace SmartLMS.Tests
             DateTime from = Work(Next(DayOfWeek.Monday));
             Fill(phone, from, Work(from.AddDays(14)), "CL:Casual Leave");
             Assert.Contains("Insufficient CL balance. Available 8 days", Apply(phone, "Family function"));
+            phone.Do("OK");
+            // A leave type the server no longer allows.
+            S.Seed.LeaveTypes.RemoveAll(t => t.Code == "CL");
+            Assert.Contains("Selected Leave Is Not Allowed", Tap(phone, "Apply Leave"));
             Assert.Empty(S.Leaves);
         }
     }

@@ -20,7 +20,7 @@ namespace SmartLMS.Tests
             var activity = SmartMIS.ReturnSQLDataSet("select ColKeyValue, ModifiedBy from RECO_REGULARIZATION_activity order by ColKeyValue").Tables[0].Rows.Cast<DataRow>().ToList();
             Assert.Equal(new[] { "EMPCODE='1001'", "EMPCODE='1004'" }, activity.Select(r => (string)r["ColKeyValue"]));
             Assert.All(activity, r => Assert.Equal("1002", r["ModifiedBy"]));
-            var time = SmartMIS.ReturnSQLDataSet("select EMPCODE, DAY03OT from TIME122021 order by EMPCODE").Tables[0].Rows;
+            var time = SmartMIS.ReturnSQLDataSet($"select EMPCODE, DAY03OT from TIME{System.DateTime.Today:MMyyyy} order by EMPCODE").Tables[0].Rows;
             Assert.Equal("", time[0]["DAY03OT"]);                  // 1001 reports to rec1 for overtime: written back
             Assert.Equal(System.DBNull.Value, time[2]["DAY03OT"]); // 1005 reports for other work: untouched
         }

@@ -102,6 +102,8 @@ namespace SmartLMS.Tests
             Assert.Contains("Please Select OutTime", Check());
             Time(phone, "Select Out Time", "18:00");
             Assert.Contains("Please Enter Reason", Check());
+            phone.Do("pick 4 5");
+            Assert.Contains("Please Select Shift", Check());
             Assert.Empty(S.Regs);
         }
 
@@ -115,9 +117,6 @@ namespace SmartLMS.Tests
             var text = Submit(phone, "Late shift");
             Assert.Contains("Out time must be after in time", text);
             Assert.Contains("button \"" + Shown(Day) + "\"", text);
-            phone.Do("OK");
-            phone.Do("pick 4 5");
-            Assert.Contains("Please select a shift", Submit(phone));
             Assert.Empty(S.Regs);
         }
 

@@ -74,6 +74,22 @@ namespace SmartLMS.Tests
         }
 
         [Fact]
+        public void A_picked_range_stays_for_the_tapped_employees_card()
+        {
+            var phone = SignIn("hod1", "Hod1@123");
+            Tap(phone, "  TimeCard");
+            var from = First.AddMonths(-1);
+            phone.Do($"date 1 {from:yyyy-MM-dd}");
+            phone.Do($"date 2 {from.AddDays(9):yyyy-MM-dd}");
+            Tap(phone, "icons8_findemp_50.png");
+            var text = phone.Do($"row {Number(phone, "View Timecard for Employees under you")} 0");
+            Assert.Contains("Viewing Timecard for Asha Patil (E1001)", text);
+            Assert.Contains($"[1] date {from:yyyy-MM-dd}", text);
+            Assert.Contains("list, 10 rows", text);
+            Assert.Contains(Row(from), text);
+        }
+
+        [Fact]
         public void Recommender_gets_only_own_reportees_and_a_new_card_opens_on_your_own()
         {
             PunchToday(1002, "05:29");

@@ -60,10 +60,10 @@ namespace SmartLMS.Helper
             }
             catch (Exception ex)
             {
-                string m1 = ex.Message.ToString();
+                result = "Error : " + ex.Message.ToString();
             }
 
-            return httpResponse?.ReasonPhrase + "::" + httpResponse;
+            return result;
 
         }
 
@@ -998,6 +998,7 @@ namespace SmartLMS.Helper
                     {
                         return "";
                     }
+                    return "Selected Leave Is Not Allowed";
                 }
             }
             catch (Exception e)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Xamarin.Essentials;
 using Newtonsoft.Json.Linq;
 
@@ -537,14 +538,14 @@ namespace SmartLMS.Helper
             {
                 string _temp = Preferences.Get("setCoDay", string.Empty);
                 if (!string.IsNullOrEmpty(_temp))
-                    return Convert.ToDouble(_temp);
+                    return Convert.ToDouble(_temp, CultureInfo.InvariantCulture);
                 else
                     return 0;
             }
             set
             {
                 _setCoDay = value;
-                Preferences.Set("setCoDay", Convert.ToString(value));
+                Preferences.Set("setCoDay", Convert.ToString(value, CultureInfo.InvariantCulture));
 
             }
         }
@@ -622,14 +623,14 @@ namespace SmartLMS.Helper
             USERID = (string)json["USERID"];
             EMPNAME = (string)json["EMPNAME"];
             EMPLOYEEMENULIST = (string)json["EMPLOYEEMENULIST"];
-            // A missing menu flag becomes false. A present flag that is not a boolean token makes
-            // the cast throw.
-            MENULEAVEAPPLICATION = json["MENULEAVEAPPLICATION"] != null && (bool)json["MENULEAVEAPPLICATION"];
-            MENURECLEAVEAPPROVAL = json["MENURECLEAVEAPPROVAL"] != null && (bool)json["MENURECLEAVEAPPROVAL"];
-            MENUHODLEAVEAPPROVAL = json["MENUHODLEAVEAPPROVAL"] != null && (bool)json["MENUHODLEAVEAPPROVAL"];
-            MENUREGULARIZATIONAPPLICATION = json["MENUREGULARIZATIONAPPLICATION"] != null && (bool)json["MENUREGULARIZATIONAPPLICATION"];
-            MENURECREGULARIZATIONAPPROVAL = json["MENURECREGULARIZATIONAPPROVAL"] != null && (bool)json["MENURECREGULARIZATIONAPPROVAL"];
-            MENUHODREGULARIZATIONAPPROVAL = json["MENUHODREGULARIZATIONAPPROVAL"] != null && (bool)json["MENUHODREGULARIZATIONAPPROVAL"];
+            // A missing or null menu flag becomes false. A present flag that is not a boolean token
+            // makes the cast throw.
+            MENULEAVEAPPLICATION = (bool?)json["MENULEAVEAPPLICATION"] == true;
+            MENURECLEAVEAPPROVAL = (bool?)json["MENURECLEAVEAPPROVAL"] == true;
+            MENUHODLEAVEAPPROVAL = (bool?)json["MENUHODLEAVEAPPROVAL"] == true;
+            MENUREGULARIZATIONAPPLICATION = (bool?)json["MENUREGULARIZATIONAPPLICATION"] == true;
+            MENURECREGULARIZATIONAPPROVAL = (bool?)json["MENURECREGULARIZATIONAPPROVAL"] == true;
+            MENUHODREGULARIZATIONAPPROVAL = (bool?)json["MENUHODREGULARIZATIONAPPROVAL"] == true;
             // For the geo menus, an empty string is also treated as false. Casting "" to bool
             // would throw.
             MENUGEOFENCE = json["MENUGEOFENCE"] != null && json["MENUGEOFENCE"].ToString() != ""? (bool)json["MENUGEOFENCE"] : false;

@@ -35,6 +35,9 @@ namespace SmartLMS.Pages
             base.OnAppearing();
             ActivityIndicatorPopUp(true);
             var list = await apl.GetHolidayYears(sharedPref.EMPID, sharedPref.USERTYPE);
+            // Hidden here, as no year may get selected below; a selected year shows it again
+            // while its holidays load.
+            ActivityIndicatorPopUp(false);
             if(list != null)
             {
                 spinnerYear.ItemsSource = list;
@@ -63,9 +66,8 @@ namespace SmartLMS.Pages
                     // at RowHeight 40 give 480.
                     HolidayListView.HeightRequest = _objGetholidayList.Count() * HolidayListView.RowHeight; 
                     TextforHolidayListHeader.Text = "Viewing Holiday List for " + selectedValue;
-                    // The overlay is hidden only on this path; a null result leaves it showing.
-                    ActivityIndicatorPopUp(false);
                 }
+                ActivityIndicatorPopUp(false);
             }
         }
         /// <summary>

@@ -74,8 +74,8 @@ namespace SmartLMS.Pages
             string toDate = Convert.ToString(DatePickerLeaveTo.Date.Day) + " " + Convert.ToString(DatePickerLeaveTo.Date.ToString("MMM")) + " " + Convert.ToString(DatePickerLeaveTo.Date.Year);
             double totalnumberOfDays = Convert.ToDouble(totalno_ofdays);
             double totalleavedays = 0.0;
-            // Only the first comp-off row that is also in the selected list is sent. The method
-            // returns on that row, and it returns false when no row is selected.
+            // Each comp-off row that is also in the selected list is sent until the requested days
+            // are covered. It returns false when no row is selected or a call fails.
             foreach (objGetEmployeeReturn row in _empCompOffList) {
                 // A row counts as selected when a selected CoDate contains this row's CoDate as a
                 // substring, not only when the two are equal.
@@ -96,15 +96,17 @@ namespace SmartLMS.Pages
                         numberOfDays -= totalleavedays - totalnumberOfDays;
                     }
 
-                    if (await apl.LeaveEntry_COFFAvail(EmpId2, LeaveCode, fromDate, toDate, comOffDate, numberOfDays, NewReviser) != null) {
-                        return true;
+                    if (await apl.LeaveEntry_COFFAvail(EmpId2, LeaveCode, fromDate, toDate, comOffDate, numberOfDays, NewReviser) == null) {
+                        return false;
                     }
 
-                    return false;
+                    if (totalleavedays >= totalnumberOfDays) {
+                        return true;
+                    }
                 }
             }
 
-            return false;
+            return totalleavedays > 0;
         }
 
         private async Task<bool> GetApplyLeaveDetails(int fyear = 0)
@@ -211,7 +213,7 @@ namespace SmartLMS.Pages
             // The apply date uses the device's local clock and the same "day MMM year" format as
             // the leave dates.
             string applyDate = Convert.ToString(DateTime.Now.Day + " " + DateTime.Now.ToString("MMM") + " " + DateTime.Now.Year);
-            string reasons = Convert.ToString(EdittextLeaveReason.Text).Trim();
+            string reasons = Convert.ToString(EdittextLeaveReason.Text ?? string.Empty).Trim();
             int LeaveCode = Convert.ToInt32(ddleavetypeslecteditemval);
             double totalDays = Convert.ToDouble(totalno_ofdays);
             string Reviser = sharedPref.USERID.ToString();
@@ -301,7 +303,7 @@ namespace SmartLMS.Pages
             // employee has comp-off rows.
             if (_empCompOffList != null && _empCompOffList.Count > 0) {
                 _selectedEmpCompOffList = JsonConvert.DeserializeObject<List<objGetEmployeeReturn>>(sharedPref.serializedSelectedCompoffDate);
-                if (_selectedEmpCompOffList != null && _selectedEmpCompOffList.Count > 0 && Spintext == "CO") {
+                if (_selectedEmpCompOffList != null && _selectedEmpCompOffList.Count == 0 && Spintext == "CO") {
                     DisplayError("Error In loading Comp off list", isshow: true);
                     return false;
                 }
@@ -333,9 +335,8 @@ namespace SmartLMS.Pages
             numberOfDays = 0.0;
             double availdayssum = 0.0;
             double totalnumberOfDays = Convert.ToDouble(totalno_ofdays);
-            // Adds Days for each selected row and then subtracts the running sum of AvailDays. For
-            // example, rows (Days 1, Avail 0) and (Days 1, Avail 0.5) give 1, then 1 + 1 − 0.5 =
-            // 1.5.
+            // Adds Days less AvailDays for each selected row. For example, rows (Days 1, Avail 0.5)
+            // and (Days 1, Avail 0) give 0.5, then 0.5 + 1 − 0 = 1.5.
             foreach (objGetEmployeeReturn row in _empCompOffList) {
                 bool isSelected = _selectedEmpCompOffList.Any((objGetEmployeeReturn x) => x.CoDate.Contains(row.CoDate));
                 string strDays = row.Days;
@@ -352,7 +353,7 @@ namespace SmartLMS.Pages
 
                     availdayssum += Convert.ToDouble(strAvailDays);
                     numberOfDays += Convert.ToDouble(strDays);
-                    numberOfDays -= availdayssum;
+                    numberOfDays -= Convert.ToDouble(strAvailDays);
                 }
             }
 

@@ -283,6 +283,7 @@ namespace SmartLMS.Pages
                                 if (leaveShortName == "OD")
                                 {
                                     StackLayoutForOutdoorDuty.IsVisible = true;
+                                    spinnerOptionalLeave.IsEnabled = false;
 
 
                                 }
@@ -290,6 +291,7 @@ namespace SmartLMS.Pages
                                 {
                                     spinnerOptionalLeave.IsEnabled = true;
                                     StackLayoutReasonSection.IsVisible = false;
+                                    StackLayoutForOutdoorDuty.IsVisible = false;
                                 }
                                 else
                                 {
@@ -323,12 +325,10 @@ namespace SmartLMS.Pages
                                     }
 
 
-                                    // The leave id is found by a substring match on the display
-                                    // name, and the first match wins. If one leave name is
-                                    // contained in another, the id of the earlier entry is used.
-                                    // First throws when nothing matches.
+                                    // The leave id is found by the display name. First throws
+                                    // when nothing matches.
                                     ddleavetypeslecteditemval = Convert.ToString(ddleavetype
-                                         .Where(x => x.LeaveName.Contains((string)spinner.ItemsSource[selectedIndex]))
+                                         .Where(x => x.LeaveName == (string)spinner.ItemsSource[selectedIndex])
                                          .Select(x => x.Leaveid).ToArray().First());
 
                                     StartProgressDialog("Please wait...", true);
@@ -540,10 +540,10 @@ namespace SmartLMS.Pages
 
                         if (leaveRuleResult != "")
                         {
-                            // The rule check reply is parsed as "flag-message", split on '-'. A
-                            // message that itself contains '-' is cut at the first dash. A reply
-                            // with no dash makes res[1] throw.
-                            string[] res = leaveRuleResult.Split('-');
+                            // The rule check reply is parsed as "flag-message", split at the
+                            // first '-', so a message may itself contain '-'. A reply with no
+                            // dash makes res[1] throw.
+                            string[] res = leaveRuleResult.Split(new[] { '-' }, 2);
                             string FlagRes = res[0].ToString();
                             string Message = res[1].ToString();
 

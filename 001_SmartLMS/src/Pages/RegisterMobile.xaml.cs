@@ -98,6 +98,7 @@ namespace SmartLMS.Pages
                     if (sharedPref.OTP.ToUpper() == entryOTP.Text.ToUpper())
                     {
                         var _verifyEmail = await apl.RegisterMobileVerifyOTP(sharedPref.EMailId, entryOTP.Text);
+                        StartProgressDialog("", false);
                         
                        
                         if(_verifyEmail != null)
@@ -184,6 +185,7 @@ namespace SmartLMS.Pages
 
                 StartProgressDialog("Please wait...", true);
                 var _reserPass = await apl.ResetPassword(entryNewPassword.Text, sharedPref.EMailId);
+                StartProgressDialog("", false);
                 if (_reserPass != null)
                 {
                     await DisplayAlert("", _reserPass, "ok");

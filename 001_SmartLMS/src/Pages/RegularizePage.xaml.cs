@@ -540,6 +540,10 @@ namespace SmartLMS.Pages
             {
                 if (string.IsNullOrEmpty(regularizeOutTime)) { ErrorMessage = "Please Select OutTime"; result = false; return result; };
             }
+            if (TimeTypeSelected == "SHIFT")
+            {
+                if (spinnerShiftList.SelectedIndex <= 0) { ErrorMessage = "Please Select Shift"; result = false; return result; }
+            }
 
             if (string.IsNullOrEmpty(EdittextLeaveReason.Text)) { ErrorMessage = "Please Enter Reason"; result = false; return result; }
 
@@ -598,9 +602,9 @@ namespace SmartLMS.Pages
                 _shiftId = 0;
                 foreach (var item in mMasterShiftList)
                 {
-                    // Matches on Contains, so the last shift whose text contains the selected text
-                    // wins. The placeholder entry gives id 0, and a null SelectedItem throws.
-                    if (item.ShiftWithTime.Contains(spinnerShiftList.SelectedItem.ToString()))
+                    // The picker lists each shift's text as it is, so the shift whose text is the
+                    // selected text gives the id. IsValid has already required a shift.
+                    if (item.ShiftWithTime == spinnerShiftList.SelectedItem.ToString())
                     {
                         _shiftId = Convert.ToInt32(item.Shiftid);
                     }

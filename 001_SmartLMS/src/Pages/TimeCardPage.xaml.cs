@@ -83,9 +83,9 @@ namespace SmartLMS.Pages
 
         /// <summary>
         /// Runs on every appearance and is also called directly by the constructor and after a tap.
-        /// It always resets both pickers to the current month, then uses a stored range instead
-        /// only when the date flag is set, clearing the flag so the next appearance falls back to
-        /// the current month.
+        /// It uses the current month, or a stored range instead when the date flag is set, shows
+        /// that range on both pickers and clears the flag so the next appearance falls back to the
+        /// current month.
         /// </summary>
         protected async override void OnAppearing()
         {
@@ -106,9 +106,6 @@ namespace SmartLMS.Pages
             DateTime startdate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
             DateTime enddate = DateTime.Today;
 
-            startDatePicker.Date = startdate;
-            endDatePicker.Date = enddate;
-
             _empid = sharedPref.EMPID;
             _usertype = sharedPref.USERTYPE;
 
@@ -123,12 +120,14 @@ namespace SmartLMS.Pages
             {
                 startdate = Convert.ToDateTime(sharedPref.FromDate);
                 enddate = Convert.ToDateTime(sharedPref.ToDate);
-
-
-                // Passing false keeps the stored dates but clears the flag, so the custom range is
-                // applied once.
-                sharedPref.SetDateTimeForTimecard(sharedPref.FromDate, sharedPref.ToDate, false);
             }
+
+            // The pickers show the range fetched. Their DateSelected handlers store it and set the
+            // flag, so passing false afterwards keeps the stored dates but clears the flag: a
+            // custom range is applied once.
+            startDatePicker.Date = startdate;
+            endDatePicker.Date = enddate;
+            sharedPref.SetDateTimeForTimecard(sharedPref.FromDate, sharedPref.ToDate, false);
 
 
 
@@ -230,10 +229,9 @@ namespace SmartLMS.Pages
                 string empname = empList.empdisplay.ToString().ToLower();
                 string tappedname = tappedItem.empdisplay.ToString().ToString().ToLower();
 
-                // Matching is by case-insensitive substring of the display text, so every entry
-                // containing the tapped text is applied, and each match reloads the page; the last
-                // match decides which employee is shown.
-                if (empname.Contains(tappedname))
+                // Matching is by case-insensitive display text, so only the tapped employee is
+                // applied and reloads the page.
+                if (empname == tappedname)
                 {
                     sharedPref.SetSubEmpData(empList.empid, true);
                     sharedPref.SetSubEmpNameForDisplay(empList.empdisplay);

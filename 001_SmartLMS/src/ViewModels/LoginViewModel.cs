@@ -225,6 +225,7 @@ namespace SmartLMS.ViewModels
                     // exception string, including its stack trace.
                     FinalResult = FinalResult + " Error : " + Convert.ToString(e);
                     ShowMessage = true;
+                    LoginBtnIsEnabled = true;
                 }
                 // The busy flag is cleared whether the outer try finished or was caught.
                 IsBusy = false;

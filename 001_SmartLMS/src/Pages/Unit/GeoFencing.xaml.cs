@@ -224,7 +224,10 @@ namespace SmartLMS.Pages.Unit
                         await DisplayAlert(check_INOUT_Variable + " Confirmation", "Completed Successfully", "OK");
                         await Navigation.PopAsync();
                     }
-                   
+                    else
+                    {
+                        await DisplayAlert("Error ", "Something went wrong while Check In", "OK");
+                    }
                 }
                 else
                 {

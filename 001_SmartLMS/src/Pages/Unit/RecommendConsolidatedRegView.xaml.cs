@@ -268,9 +268,8 @@ namespace SmartLMS.Pages.Unit
             // This user's EMPCODE is used both as the HOD filter and as ModifiedBy in the activity
             // rows.
             var emp = FormsApp.Common.SmartAppData.RecoRegUserData;
-            // The month is fixed here, so the page always reads and writes the same monthly table
-            // whatever date is current.
-            string _selecteDate = "2021-12-31";
+            // The month is the current one, so the page reads and writes this month's table.
+            string _selecteDate = DateTime.Today.ToString("yyyy-MM-dd");
 
             // The table name is built as month then year, so "2021-12-31" gives "TIME122021"
             // (Substring(5,2) = "12", Substring(0,4) = "2021"). The same expression is repeated in

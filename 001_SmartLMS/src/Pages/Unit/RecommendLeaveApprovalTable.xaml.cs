@@ -144,12 +144,11 @@ namespace SmartLMS.Pages.Unit
             {
                 StartProgressDialog("Please Wait", true);
 
-                // The busy overlay is hidden only when a result comes back; a null result leaves
-                // it showing.
+                // The busy overlay is hidden whether or not a result comes back.
                 string result = await apl.LeaveApproval_Approvereject(selecteditem.LeaveEntryId, selecteditem.empid, "Sanction", sharedPref.USERID,"");
+                StartProgressDialog("Please Wait", false);
                 if (result != null)
                 {
-                    StartProgressDialog("Please Wait", false);
                     //Reassign
                     InitializeControlsForRecommendLeaveApproval();
                     await DisplayAlert("Sanction Update", result, "OK");
@@ -178,9 +177,9 @@ namespace SmartLMS.Pages.Unit
                 StartProgressDialog("Please Wait", true);
 
                 string result = await apl.LeaveApproval_Approvereject(RejectReason_LeaveEntryId, RejectReason_empid, "Reject", sharedPref.USERID, TextBoxRejectReason.Text);
+                StartProgressDialog("Please Wait", false);
                 if (result != null)
                 {
-                    StartProgressDialog("Please Wait", false);
                     //Reassign
                     InitializeControlsForRecommendLeaveApproval();
                     await DisplayAlert("Reject Update", result, "OK");

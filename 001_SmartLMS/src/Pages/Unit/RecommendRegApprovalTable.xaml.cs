@@ -135,11 +135,10 @@ namespace SmartLMS.Pages.Unit
             {
                 StartProgressDialog("Please Wait", true);
                 var reccln = await apl.RegApprovalREC_ApproveReject(selecteditem.RecordId, selecteditem.empid, "Sanction", sharedPref.USERID, "");
-                // When the call returns null, the progress overlay is left visible and the list is
-                // not reloaded.
+                StartProgressDialog("Please Wait", false);
+                // When the call returns null, the list is not reloaded.
                 if (reccln != null)
                 {
-                    StartProgressDialog("Please Wait", false);
 
                     // The reload is not awaited, so the result alert can appear while the list is
                     // still refreshing behind it.
@@ -168,9 +167,9 @@ namespace SmartLMS.Pages.Unit
             {
                 StartProgressDialog("Please Wait", true);
                 var reccln = await apl.RegApprovalREC_ApproveReject(RejectReason_RecordEntryId, RejectReason_empid, "Reject", sharedPref.USERID, TextBoxRejectReason.Text);
+                StartProgressDialog("Please Wait", false);
                 if (reccln != null)
                 {
-                    StartProgressDialog("Please Wait", false);
                     InitializeControlsForRecommendLeaveApproval();
 
                     await this.DisplayAlert("Reject Update", reccln, "OK");

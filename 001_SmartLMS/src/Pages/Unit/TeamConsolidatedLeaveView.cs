@@ -70,12 +70,12 @@ namespace SmartLMS.Pages.Unit
             // Only the month and year of the chosen date are used; the day is ignored. The text
             // sent to the service takes the form "Mar 2024": a three-letter month name, a space,
             // then the four-digit year.
-            string Monthyear = Convert.ToDateTime("1-" + month).ToString("MMM") + " " + Convert.ToString(year);
+            string Monthyear = new DateTime(year, month, 1).ToString("MMM") + " " + Convert.ToString(year);
             ObservableCollection<objConsolidatedLeaveView> lstConsolidatedLeaveList = await apl.GetEmpUnderHOD_Recommend_ConsolidatedLeaveView(sharedPref.EMPID, Monthyear);
             
             if (lstConsolidatedLeaveList != null && lstConsolidatedLeaveList.Count > 0)
             {
-                MainHeaderLabel.Text = "Consolidated Leaves for : " + Convert.ToDateTime("1-" + month).ToString("MMM") + " " + Convert.ToString(year);
+                MainHeaderLabel.Text = "Consolidated Leaves for : " + new DateTime(year, month, 1).ToString("MMM") + " " + Convert.ToString(year);
                 ConsolidatedLeaveLayout.IsVisible = true;
                 listviewRECConsolidatedLeaveList.ItemsSource = lstConsolidatedLeaveList;
                 // The list is sized to its rows, count times RowHeight, so it does not scroll

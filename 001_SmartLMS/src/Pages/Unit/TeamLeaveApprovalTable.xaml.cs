@@ -117,11 +117,9 @@ namespace SmartLMS.Pages.Unit
             {
                 StartProgressDialog("Please Wait", true);
                 var result = await apl.HODApproveRejectLeave(selecteditem.LeaveEntryId, selecteditem.empid, "", "Sanction");
-                // On a null result the spinner is never cleared, and the overlay keeps covering
-                // the page.
+                StartProgressDialog("Please Wait", false);
                 if (result != null)
                 {
-                    StartProgressDialog("Please Wait", false);
                     // The reload is not awaited, so the result alert opens while the list is still
                     // reloading behind its own spinner.
                     InitializeControlsForHODLeaveApproval();
@@ -147,9 +145,9 @@ namespace SmartLMS.Pages.Unit
             {
                 StartProgressDialog("Please Wait", true);
                 var result = await apl.HODApproveRejectLeave(RejectReason_LeaveEntryId, RejectReason_empid, TextBoxRejectReason.Text, "Reject");
+                StartProgressDialog("Please Wait", false);
                 if (result != null)
                 {
-                    StartProgressDialog("Please Wait", false);
                     InitializeControlsForHODLeaveApproval();
                     await DisplayAlert("Reject Update", result, "OK");
                     // The reason overlay stays open until a non-null result arrives, so the

@@ -117,9 +117,9 @@ namespace SmartLMS.Pages.Unit
             {
                 StartProgressDialog("Please Wait", true);
                 string result = await apl.Reg_HODApproveRejectRegularization(selecteditem.RecordId, selecteditem.empid, sharedPref.USERID, "Sanction", "");
+                StartProgressDialog("Please Wait", false);
                 if (result != null)
                 {
-                    StartProgressDialog("Please Wait", false);
                     // The reload is not awaited, so the result alert appears while the list is
                     // still refreshing.
                     InitializeControlsForHODRegApproval();
@@ -148,9 +148,9 @@ namespace SmartLMS.Pages.Unit
             {
                 StartProgressDialog("Please Wait", true);
                 string result = await apl.Reg_HODApproveRejectRegularization(RejectReason_RecordId, RejectReason_empid, sharedPref.USERID, "Reject", TextBoxRejectReason.Text);
+                StartProgressDialog("Please Wait", false);
                 if (result != null)
                 {
-                    StartProgressDialog("Please Wait", false);
                     InitializeControlsForHODRegApproval();
                     await DisplayAlert("Reject Update", result, "OK");
                     overlayRejectReason.IsVisible = false;
