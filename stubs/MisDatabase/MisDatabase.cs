@@ -4,7 +4,7 @@
 // SmartMIS settings (environment variables) that select it:
 //   SMARTMIS_PROVIDER    MisDatabase.MisProviderFactory, MisDatabase
 //   SMARTMIS_CONNECTION  a SQLite connection string, e.g. "Data Source=/tmp/run/mis.db"
-// A new or empty database file gets the schema (mis.sql, from 002_SmartMISDAL/Schema) and the
+// A new or empty database file gets the schema (mis.sql, from SmartMISDAL/Schema) and the
 // seed rows (seed.sql), both beside this assembly, when it is first opened; their month's time
 // card table (TIME122021) is made the current month's, as the MIS server keeps one a month.
 using System;

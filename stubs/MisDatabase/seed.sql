@@ -1,4 +1,4 @@
--- Seed rows for the MIS database stand-in (applied after 002_SmartMISDAL/Schema/mis.sql to a new
+-- Seed rows for the MIS database stand-in (applied after SmartMISDAL/Schema/mis.sql to a new
 -- database file). 1002 is the recommender: 1001 and 1004 report to it for overtime ('OVT'),
 -- 1005 reports to it for other work, 1006 reports to 1003.
 INSERT INTO REPORTING_LIST (EMPCODE, HOD, WRKTYPE) VALUES ('1001', '1002', 'OVT'), ('1004', '1002', 'OVT'), ('1005', '1002', 'GEN'), ('1006', '1003', 'OVT');

@@ -6,6 +6,11 @@ using SmartMISDAL.jsonobjects;
 using System.Collections.ObjectModel;
 using System.Linq;
 using SmartLMS.Helper;
+using System.Xml.Serialization;
+using SmartLMS.Services;
+using Xamarin.Essentials;
+using Newtonsoft.Json;
+using Xamarin.Forms.Internals;
 namespace SmartLMS.Pages.Unit
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
