@@ -40,14 +40,14 @@ namespace SmartLMS
                 }
                 else
                 {
-                        ContentPage cp = new ContentPage { Content = new Label { HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, Text = "No internet Connectivity!!!", FontSize = 20, TextColor = Color.Black, Margin = 30 } }; MainPage = cp;
+                        MainPage = new ContentPage { Content = new Label { HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, Text = "No internet Connectivity!!!", FontSize = 20, TextColor = Color.Black, Margin = 30 } };
                 }
             }
             catch (Exception ex)
             {
                 // Any exception while building the start page is shown as its message instead of
                 // stopping launch.
-                ContentPage cp = new ContentPage { Content = new Label { HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, Text = Convert.ToString(ex.Message), FontSize = 20, TextColor = Color.Black, Margin = 30 } }; MainPage = cp;
+                MainPage = new ContentPage { Content = new Label { HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, Text = ex.Message, FontSize = 20, TextColor = Color.Black, Margin = 30 } };
             }         
         }
 

@@ -44,14 +44,14 @@ namespace SmartLMS.Helper
                 if (httpResponse.IsSuccessStatusCode)
                 {
                     result = await httpResponse.Content.ReadAsStringAsync();
-                    Newtonsoft.Json.Linq.JObject rss = JsonConvert.DeserializeObject<Newtonsoft.Json.Linq.JObject>(result);
+                    Newtonsoft.Json.Linq.JObject loginResponse = JsonConvert.DeserializeObject<Newtonsoft.Json.Linq.JObject>(result);
 
                     if (!result.ToLower().Contains("error"))
                     {
-                        sharedPref.SetSharedPreferences(rss,um.PWord);
+                        sharedPref.SetSharedPreferences(loginResponse,um.PWord);
                     }
 
-                    return rss.ToString();
+                    return loginResponse.ToString();
                 }
                 else
                 {
@@ -277,7 +277,7 @@ namespace SmartLMS.Helper
                 var postdata = JsonConvert.SerializeObject(objgetposts);
                 StringContent httpContent = new StringContent(postdata, Encoding.UTF8, "application/json");
                 httpResponse = await httpClient.PostAsync(requestUri, httpContent);
-                string rssss = httpResponse.ToString();
+                string responseDescription = httpResponse.ToString();
 
                 if (httpResponse.IsSuccessStatusCode)
                 {
@@ -313,7 +313,7 @@ namespace SmartLMS.Helper
                 var postdata = JsonConvert.SerializeObject(objgetposts);
                 StringContent httpContent = new StringContent(postdata, Encoding.UTF8, "application/json");
                 httpResponse = await httpClient.PostAsync(requestUri, httpContent);
-                string rssss = httpResponse.ToString();
+                string responseDescription = httpResponse.ToString();
 
                 if (httpResponse.IsSuccessStatusCode)
                 {
@@ -353,7 +353,7 @@ namespace SmartLMS.Helper
                 var postdata = JsonConvert.SerializeObject(objgetposts);
                 StringContent httpContent = new StringContent(postdata, Encoding.UTF8, "application/json");
                 httpResponse = await httpClient.PostAsync(requestUri, httpContent);
-                string rssss = httpResponse.ToString();
+                string responseDescription = httpResponse.ToString();
 
                 if (httpResponse.IsSuccessStatusCode)
                 {
@@ -386,7 +386,7 @@ namespace SmartLMS.Helper
                 var postdata = JsonConvert.SerializeObject(string.Empty);
                 StringContent httpContent = new StringContent(postdata, Encoding.UTF8, "application/json");
                 httpResponse = await httpClient.PostAsync(requestUri, httpContent);
-                string rssss = httpResponse.ToString();
+                string responseDescription = httpResponse.ToString();
 
                 if (httpResponse.IsSuccessStatusCode)
                 {
@@ -422,7 +422,7 @@ namespace SmartLMS.Helper
                 var postdata = JsonConvert.SerializeObject(objgetposts);
                 StringContent httpContent = new StringContent(postdata, Encoding.UTF8, "application/json");
                 httpResponse = await httpClient.PostAsync(requestUri, httpContent);
-                string rssss = httpResponse.ToString();
+                string responseDescription = httpResponse.ToString();
 
                 if (httpResponse.IsSuccessStatusCode)
                 {
@@ -444,32 +444,32 @@ namespace SmartLMS.Helper
         //--GET employees - Location, search
         internal async Task<ObservableCollection<objGetEmployeeReturn>> GetEmployeesList(string _empid, string _usertype, string _userId, DateTime startOfMonth, DateTime endOfMonth)
         {
-            string temp = "";
+            string employeeListUri = "";
             if (_usertype == "SUPERADMIN")
             {
-                temp = url + "api/GetAllEmployees";
+                employeeListUri = url + "api/GetAllEmployees";
             }
 
             else if (_usertype == "ADMIN")
             {
-                temp = url + "api/GetEmployeesADMIN/" + _userId; ;
+                employeeListUri = url + "api/GetEmployeesADMIN/" + _userId; ;
             }
             else if (_usertype == "HOD")
             {
-                temp = url + "api/GetEmpUnderHOD/" + _empid;
+                employeeListUri = url + "api/GetEmpUnderHOD/" + _empid;
             }
             else if (_usertype == "RECOMMEND")
             {
-                temp = url + "api/GetEmpUnderRec/" + _empid;
+                employeeListUri = url + "api/GetEmpUnderRec/" + _empid;
             }
             else if (_usertype == "EMPLOYEE")
             {
 
             }
 
-            if (!string.IsNullOrEmpty(temp))
+            if (!string.IsNullOrEmpty(employeeListUri))
             {
-                var requestUri = temp;
+                var requestUri = employeeListUri;
 
                 HttpResponseMessage httpResponse = null;
                 HttpClient httpClient = new HttpClient();
@@ -818,7 +818,7 @@ namespace SmartLMS.Helper
         {
             var requestUri = url + "api/GetEmpYearLeaveList";
 
-            SmartMISDAL.jsonobjects.objGetEmployeeReturn objBindLeaveCode = new SmartMISDAL.jsonobjects.objGetEmployeeReturn()
+            SmartMISDAL.jsonobjects.objGetEmployeeReturn objGetEmployeeReturn = new SmartMISDAL.jsonobjects.objGetEmployeeReturn()
             {
 
                 empid = _empId,
@@ -830,7 +830,7 @@ namespace SmartLMS.Helper
             httpClient.MaxResponseContentBufferSize = 256000;
             try
             {
-                var postdata = JsonConvert.SerializeObject(objBindLeaveCode);
+                var postdata = JsonConvert.SerializeObject(objGetEmployeeReturn);
                 StringContent httpContent = new StringContent(postdata, Encoding.UTF8, "application/json");
                 httpResponse = await httpClient.PostAsync(requestUri, httpContent);
 
@@ -857,7 +857,7 @@ namespace SmartLMS.Helper
         {
             var requestUri = url + "api/GetEmpCooffList";
 
-            SmartMISDAL.jsonobjects.objGetEmployeeReturn objBindLeaveCode = new SmartMISDAL.jsonobjects.objGetEmployeeReturn()
+            SmartMISDAL.jsonobjects.objGetEmployeeReturn objGetEmployeeReturn = new SmartMISDAL.jsonobjects.objGetEmployeeReturn()
             {
 
                 empid = _empId,
@@ -868,7 +868,7 @@ namespace SmartLMS.Helper
             httpClient.MaxResponseContentBufferSize = 256000;
             try
             {
-                var postdata = JsonConvert.SerializeObject(objBindLeaveCode);
+                var postdata = JsonConvert.SerializeObject(objGetEmployeeReturn);
                 StringContent httpContent = new StringContent(postdata, Encoding.UTF8, "application/json");
                 httpResponse = await httpClient.PostAsync(requestUri, httpContent);
 
@@ -893,7 +893,7 @@ namespace SmartLMS.Helper
         {
             var requestUri = url + "api/GetLeaveEntry";
 
-            SmartMISDAL.jsonobjects.objGetEmployeeReturn objBindLeaveCode = new SmartMISDAL.jsonobjects.objGetEmployeeReturn()
+            SmartMISDAL.jsonobjects.objGetEmployeeReturn objGetEmployeeReturn = new SmartMISDAL.jsonobjects.objGetEmployeeReturn()
             {
 
                 empid = _empId,
@@ -905,7 +905,7 @@ namespace SmartLMS.Helper
             httpClient.MaxResponseContentBufferSize = 256000;
             try
             {
-                var postdata = JsonConvert.SerializeObject(objBindLeaveCode);
+                var postdata = JsonConvert.SerializeObject(objGetEmployeeReturn);
                 StringContent httpContent = new StringContent(postdata, Encoding.UTF8, "application/json");
                 httpResponse = await httpClient.PostAsync(requestUri, httpContent);
 
@@ -930,18 +930,18 @@ namespace SmartLMS.Helper
         {
             var requestUri = url + "api/WOHL_Count";
 
-            SmartMISDAL.jsonobjects.objGetEmployeeReturn objBindLeaveCode = new SmartMISDAL.jsonobjects.objGetEmployeeReturn();
-            objBindLeaveCode.empid = empid;
-            objBindLeaveCode.leavedatefrom = leavedatefrom;
-            objBindLeaveCode.leavedateto = leavedateto;
-            objBindLeaveCode.LeaveCode = leavecode;
+            SmartMISDAL.jsonobjects.objGetEmployeeReturn objGetEmployeeReturn = new SmartMISDAL.jsonobjects.objGetEmployeeReturn();
+            objGetEmployeeReturn.empid = empid;
+            objGetEmployeeReturn.leavedatefrom = leavedatefrom;
+            objGetEmployeeReturn.leavedateto = leavedateto;
+            objGetEmployeeReturn.LeaveCode = leavecode;
 
             HttpResponseMessage httpResponse = null;
             HttpClient httpClient = new HttpClient();
             httpClient.MaxResponseContentBufferSize = 256000;
             try
             {
-                var postdata = JsonConvert.SerializeObject(objBindLeaveCode);
+                var postdata = JsonConvert.SerializeObject(objGetEmployeeReturn);
                 StringContent httpContent = new StringContent(postdata, Encoding.UTF8, "application/json");
                 httpResponse = await httpClient.PostAsync(requestUri, httpContent);
 
@@ -976,7 +976,7 @@ namespace SmartLMS.Helper
             }
             var requestUri = url + "api/applyleaverequest1";
 
-            SmartMISDAL.jsonobjects.objGetEmployeeReturn objBindLeaveCode = new SmartMISDAL.jsonobjects.objGetEmployeeReturn()
+            SmartMISDAL.jsonobjects.objGetEmployeeReturn objGetEmployeeReturn = new SmartMISDAL.jsonobjects.objGetEmployeeReturn()
             {
                 ddleavetypeslecteditemval = ddleavetypeslecteditemval,
             };
@@ -986,7 +986,7 @@ namespace SmartLMS.Helper
             httpClient.MaxResponseContentBufferSize = 256000;
             try
             {
-                var postdata = JsonConvert.SerializeObject(objBindLeaveCode);
+                var postdata = JsonConvert.SerializeObject(objGetEmployeeReturn);
                 StringContent httpContent = new StringContent(postdata, Encoding.UTF8, "application/json");
                 httpResponse = await httpClient.PostAsync(requestUri, httpContent);
 
@@ -1054,7 +1054,7 @@ namespace SmartLMS.Helper
                 Days = Convert.ToString(days),
                 HalfDay1 = Convert.ToString(halfDay1),
                 HalfDay2 = Convert.ToString(halfDay2),
-                UserId = Convert.ToString(userId),
+                UserId = userId,
                 AppliedDate = appliedDate
             };
 
@@ -1128,7 +1128,7 @@ namespace SmartLMS.Helper
             SmartMISDAL.jsonobjects.objGetEmployeeReturn objGetEmployeeReturn = new SmartMISDAL.jsonobjects.objGetEmployeeReturn()
             {
                 empid = Convert.ToString(empId),
-                sYear = Convert.ToString(sYear),
+                sYear = sYear,
                 LeaveId = Convert.ToString(leaveId),
                 sFromDate = sFromDate,
                 sTodate = sTodate,
@@ -1344,9 +1344,9 @@ namespace SmartLMS.Helper
                 {
                     var result = await httpResponse.Content.ReadAsStringAsync();
                     result = result.Replace("\\", string.Empty);
-                    var r1 = result.Substring(1, result.Length - 2);
-                    finalcontent = r1;
-                    return JsonConvert.DeserializeObject<string>(r1);
+                    var unquotedResult = result.Substring(1, result.Length - 2);
+                    finalcontent = unquotedResult;
+                    return JsonConvert.DeserializeObject<string>(unquotedResult);
                 }
             }
             catch (Exception e)
@@ -1424,9 +1424,9 @@ namespace SmartLMS.Helper
                 {
                     var result = await httpResponse.Content.ReadAsStringAsync();
                     result = result.Replace("\\", string.Empty);
-                    var r1 = result.Substring(1, result.Length - 2);
-                    finalcontent = r1;
-                    return JsonConvert.DeserializeObject<string>(r1);
+                    var unquotedResult = result.Substring(1, result.Length - 2);
+                    finalcontent = unquotedResult;
+                    return JsonConvert.DeserializeObject<string>(unquotedResult);
                 }
             }
             catch (Exception e)
@@ -1600,9 +1600,9 @@ namespace SmartLMS.Helper
                 {
                     var result = await httpResponse.Content.ReadAsStringAsync();
                     result = result.Replace("\\", string.Empty);
-                    var r1 = result.Substring(1, result.Length - 2);
-                    finalcontent = r1;
-                    return JsonConvert.DeserializeObject<string>(r1);
+                    var unquotedResult = result.Substring(1, result.Length - 2);
+                    finalcontent = unquotedResult;
+                    return JsonConvert.DeserializeObject<string>(unquotedResult);
                 }
             }
             catch (Exception e)
@@ -1775,7 +1775,7 @@ namespace SmartLMS.Helper
             try
             {
                 httpResponse = await httpClient.GetAsync(requestUri);
-                string rssss = httpResponse.ToString();
+                string responseDescription = httpResponse.ToString();
 
                 if (httpResponse.IsSuccessStatusCode)
                 {
@@ -1802,7 +1802,7 @@ namespace SmartLMS.Helper
             try
             {
                 httpResponse = await httpClient.GetAsync(requestUri);
-                string rssss = httpResponse.ToString();
+                string responseDescription = httpResponse.ToString();
 
                 if (httpResponse.IsSuccessStatusCode)
                 {
@@ -1833,7 +1833,7 @@ namespace SmartLMS.Helper
             try
             {
                 httpResponse = await httpClient.GetAsync(requestUri);
-                string rssss = httpResponse.ToString();
+                string responseDescription = httpResponse.ToString();
 
                 if (httpResponse.IsSuccessStatusCode)
                 {

@@ -536,9 +536,9 @@ namespace SmartLMS.Helper
         {
             get
             {
-                string _temp = Preferences.Get("setCoDay", string.Empty);
-                if (!string.IsNullOrEmpty(_temp))
-                    return Convert.ToDouble(_temp, CultureInfo.InvariantCulture);
+                string storedCoDay = Preferences.Get("setCoDay", string.Empty);
+                if (!string.IsNullOrEmpty(storedCoDay))
+                    return Convert.ToDouble(storedCoDay, CultureInfo.InvariantCulture);
                 else
                     return 0;
             }
@@ -647,10 +647,10 @@ namespace SmartLMS.Helper
         /// Sets the time-card date range and its enable flag together, so the flag and the dates
         /// stay in step.
         /// </summary>
-        public void SetDateTimeForTimecard(string _FromDate, string _ToDate, bool enable)
+        public void SetDateTimeForTimecard(string fromDate, string toDate, bool enable)
         {
-            FromDate = Convert.ToString(_FromDate);
-            ToDate = Convert.ToString(_ToDate);
+            FromDate = fromDate;
+            ToDate = toDate;
             IsDateTimeSetByForEmp = enable;
         }
 
@@ -663,9 +663,9 @@ namespace SmartLMS.Helper
             IsSubEmpForTimeCardEnabled = enable;
         }
 
-        public void SetSubEmpNameForDisplay(string usertype)
+        public void SetSubEmpNameForDisplay(string subEmpName)
         {
-            SubEmpNameForDisplay = usertype;
+            SubEmpNameForDisplay = subEmpName;
         }
 
         public void SetFyear(int fYear)
@@ -688,19 +688,19 @@ namespace SmartLMS.Helper
             LeaveHodName = name;
         }
 
-        public void SetSelecttopmonthfromparam(string name)
+        public void SetSelecttopmonthfromparam(string topmonthfromparam)
         {
-            Topmonthfromparam = name;
+            Topmonthfromparam = topmonthfromparam;
         }
 
-        public void SetLeaveduration(bool v)
+        public void SetLeaveduration(bool leaveduration)
         {
-            Leaveduration = v;
+            Leaveduration = leaveduration;
         }
 
-        public void SetLeaveReasonTable(string name)
+        public void SetLeaveReasonTable(string leaveReasonTable)
         {
-            LeaveReason = name;
+            LeaveReason = leaveReasonTable;
         }
 
         public void setJsonddleave(string serializedddlLeaves)
@@ -712,14 +712,14 @@ namespace SmartLMS.Helper
         {
             serializedEmpFinancialYearLeave = serializedEmpFinancialYearLeaves;
         }
-        public void setjsonEmpCompOffList(string serializedEmpYearLeaves)
+        public void setjsonEmpCompOffList(string serializedEmpCompOffLists)
         {
-            serializedEmpCompOffList = serializedEmpYearLeaves;
+            serializedEmpCompOffList = serializedEmpCompOffLists;
         }
 
-        public void setjsonEmpLeaveEntryList(string serializedEmpYearLeave)
+        public void setjsonEmpLeaveEntryList(string serializedEmpLeaveEntries)
         {
-            serializedEmpLeaveEntryList = serializedEmpYearLeave;
+            serializedEmpLeaveEntryList = serializedEmpLeaveEntries;
         }
 
         /// <summary>
