@@ -100,7 +100,7 @@ namespace SmartLMS
 						lbldisplayStatus.Text = "Update the app to latest version from Play Store";
 						// DisplayAlert returns true for "OK", which opens the store listing;
 						// "Close App" pops to the root page.
-						if (await DisplayAlert("Alert", Convert.ToString(strResultForAndroid), "OK", "Close App"))
+						if (await DisplayAlert("Alert", strResultForAndroid, "OK", "Close App"))
 						{
 							Device.OpenUri(new Uri("market://details?id=com.examplevendor.exampleclient.SmartLMS"));
 						}

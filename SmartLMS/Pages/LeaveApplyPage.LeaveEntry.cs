@@ -13,22 +13,22 @@ namespace SmartLMS.Pages
 {
     public partial class LeaveApplyPage : ContentPage
     {
-        private async Task GetLeaveEntryAfterAlert(objGetEmployeeReturn selectedLocation)
+        private async Task GetLeaveEntryAfterAlert(objGetEmployeeReturn selectedLeave)
         {
             ObservableCollection<objGetEmployeeReturn> leaveEntryList;
             StartProgressDialog("Please Wait", true);
             // The status is trimmed before it is sent. Any non-null reply is treated as success
             // and is shown to the user as the message text.
-            string cancelreq = await apl.CancelLeaveRequest(selectedLocation.LeaveEntryId.ToString(), sharedPref.USERID, selectedLocation.Status.ToString().Trim(), selectedLocation.LeaveCode.ToString(), "");
+            string cancelreq = await apl.CancelLeaveRequest(selectedLeave.LeaveEntryId.ToString(), sharedPref.USERID, selectedLeave.Status.ToString().Trim(), selectedLeave.LeaveCode.ToString(), "");
             if (cancelreq != null) {
-                ObservableCollection<objGetEmployeeReturn> leDatalist = await apl.GetLeaveEntry(Convert.ToString(sharedPref.EMPID), Convert.ToString(sharedPref.Fyear));
+                ObservableCollection<objGetEmployeeReturn> leDatalist = await apl.GetLeaveEntry(sharedPref.EMPID, Convert.ToString(sharedPref.Fyear));
                 if (leDatalist != null) {
                     sharedPref.setjsonEmpLeaveEntryList(JsonConvert.SerializeObject(leDatalist));
                     // Reading back from stored preferences keeps the list view matched to what is
                     // saved.
                     leaveEntryList = JsonConvert.DeserializeObject<ObservableCollection<objGetEmployeeReturn>>(sharedPref.serializedEmpLeaveEntryList);
                     GenerateAppliedLeavesBindingContextListview(leaveEntryList);
-                    await DisplayAlert("Message", cancelreq + " for " + selectedLocation.FromDate.ToString().Trim() + " - " + selectedLocation.ToDate.ToString().Trim(), "OK");
+                    await DisplayAlert("Message", cancelreq + " for " + selectedLeave.FromDate.ToString().Trim() + " - " + selectedLeave.ToDate.ToString().Trim(), "OK");
                 } else {
                     // When the refresh returns nothing, the stored list is cleared, so earlier
                     // entries are not shown again.
@@ -70,8 +70,8 @@ namespace SmartLMS.Pages
             int LeaveCode = Convert.ToInt32(ddleavetypeslecteditemval);
             // Dates are sent as "day MMM year", for example "5 Mar 2025". MMM follows the current
             // culture.
-            string fromDate = Convert.ToString(DatePickerLeaveFrom.Date.Day) + " " + Convert.ToString(DatePickerLeaveFrom.Date.ToString("MMM")) + " " + Convert.ToString(DatePickerLeaveFrom.Date.Year);
-            string toDate = Convert.ToString(DatePickerLeaveTo.Date.Day) + " " + Convert.ToString(DatePickerLeaveTo.Date.ToString("MMM")) + " " + Convert.ToString(DatePickerLeaveTo.Date.Year);
+            string fromDate = Convert.ToString(DatePickerLeaveFrom.Date.Day) + " " + DatePickerLeaveFrom.Date.ToString("MMM") + " " + Convert.ToString(DatePickerLeaveFrom.Date.Year);
+            string toDate = Convert.ToString(DatePickerLeaveTo.Date.Day) + " " + DatePickerLeaveTo.Date.ToString("MMM") + " " + Convert.ToString(DatePickerLeaveTo.Date.Year);
             double totalnumberOfDays = Convert.ToDouble(totalno_ofdays);
             double totalleavedays = 0.0;
             // Each comp-off row that is also in the selected list is sent until the requested days
@@ -116,7 +116,7 @@ namespace SmartLMS.Pages
             _userType = sharedPref.USERTYPE.ToString();
             _loginId = sharedPref.LOGINID.ToString();
             _empId = sharedPref.EMPID.ToString();
-            objGetBindLeaveCode leaveRisiverCc = await apl.GetLeaveHodandRecommendName(_loginId);
+            objGetBindLeaveCode hodRecommendNames = await apl.GetLeaveHodandRecommendName(_loginId);
             int currYear = DateTime.Now.Year;
             sharedPref.SetFyear(currYear);
             string topMonth = await apl.Selecttopmonthfromparam();
@@ -134,7 +134,7 @@ namespace SmartLMS.Pages
             // The rest of the load runs only when both the HOD and recommend lookup and the
             // top-month lookup returned a value. Every failing branch closes the progress dialog
             // and returns false.
-            if (leaveRisiverCc != null && topMonth != null) {
+            if (hodRecommendNames != null && topMonth != null) {
                 // These two calls are started without being awaited, so they may still be running
                 // after this method returns.
                 apl.GetLeaveEmployees(_userid);
@@ -205,15 +205,15 @@ namespace SmartLMS.Pages
         {
             int EmpId2 = 0;
             if (sharedPref.USERTYPE == "EMPLOYEE" || sharedPref.USERTYPE == "HOD" || sharedPref.USERTYPE == "RECOMMEND") {
-                EmpId2 = Convert.ToInt32(sharedPref.EMPID.ToString());
+                EmpId2 = Convert.ToInt32(sharedPref.EMPID);
             }
 
-            string fromDate = Convert.ToString(DatePickerLeaveFrom.Date.Day + " " + DatePickerLeaveFrom.Date.ToString("MMM") + " " + DatePickerLeaveFrom.Date.Year);
-            string toDate = Convert.ToString(DatePickerLeaveTo.Date.Day + " " + DatePickerLeaveTo.Date.ToString("MMM") + " " + DatePickerLeaveTo.Date.Year);
+            string fromDate = DatePickerLeaveFrom.Date.Day + " " + DatePickerLeaveFrom.Date.ToString("MMM") + " " + DatePickerLeaveFrom.Date.Year;
+            string toDate = DatePickerLeaveTo.Date.Day + " " + DatePickerLeaveTo.Date.ToString("MMM") + " " + DatePickerLeaveTo.Date.Year;
             // The apply date uses the device's local clock and the same "day MMM year" format as
             // the leave dates.
-            string applyDate = Convert.ToString(DateTime.Now.Day + " " + DateTime.Now.ToString("MMM") + " " + DateTime.Now.Year);
-            string reasons = Convert.ToString(EdittextLeaveReason.Text ?? string.Empty).Trim();
+            string applyDate = DateTime.Now.Day + " " + DateTime.Now.ToString("MMM") + " " + DateTime.Now.Year;
+            string reasons = (EdittextLeaveReason.Text ?? string.Empty).Trim();
             int LeaveCode = Convert.ToInt32(ddleavetypeslecteditemval);
             double totalDays = Convert.ToDouble(totalno_ofdays);
             string Reviser = sharedPref.USERID.ToString();
@@ -221,14 +221,14 @@ namespace SmartLMS.Pages
             int leaveFromNum;
             // Zero or a negative half-day selection is sent as 0.
             if (spinleavedayfromselectedval > 0) {
-                leaveFromNum = Convert.ToInt32(spinleavedayfromselectedval);
+                leaveFromNum = spinleavedayfromselectedval;
             } else {
                 leaveFromNum = 0;
             }
 
             int leaveToNum;
             if (spinleavedaytoselectedval > 0) {
-                leaveToNum = Convert.ToInt32(spinleavedaytoselectedval);
+                leaveToNum = spinleavedaytoselectedval;
             } else {
                 leaveToNum = 0;
             }
@@ -237,7 +237,7 @@ namespace SmartLMS.Pages
             string OutdoorOutTimeTemp = "";
             // In-time and out-time are sent only for a leave type whose text before the first ':'
             // is "OD". Every other type sends empty strings.
-            if (spinnerLeaveLeaveType.SelectedItem.ToString().Split(':')[0].ToString() == "OD") {
+            if (spinnerLeaveLeaveType.SelectedItem.ToString().Split(':')[0] == "OD") {
                 OutdoorInTimeTemp = OutdoorInTime;
                 OutdoorOutTimeTemp = OutdoorOutTime;
             }
@@ -282,9 +282,9 @@ namespace SmartLMS.Pages
 
             List<objGetEmployeeReturn> leavecodes = JsonConvert.DeserializeObject<List<objGetEmployeeReturn>>(sharedPref.serializedddlLeave);
             // A non-empty reply is an error text, and it is shown as it stands.
-            string DivisionLeaveCodes = await apl.applyleaverequest1(ddleavetypeslecteditemval, leavecodes);
-            if (!string.IsNullOrEmpty(DivisionLeaveCodes)) {
-                DisplayError(DivisionLeaveCodes, isshow: true);
+            string leaveRequestError = await apl.applyleaverequest1(ddleavetypeslecteditemval, leavecodes);
+            if (!string.IsNullOrEmpty(leaveRequestError)) {
+                DisplayError(leaveRequestError, isshow: true);
                 return false;
             }
 
@@ -314,7 +314,7 @@ namespace SmartLMS.Pages
                 if (spinnerOptionalLeave.SelectedIndex > 0) {
                     // Both dates are formatted as dd-MMM-yyyy, so only the day is compared and any
                     // time part is ignored.
-                    string dt = Convert.ToDateTime(DatePickerLeaveFrom.Date).ToString("dd-MMM-yyyy");
+                    string dt = DatePickerLeaveFrom.Date.ToString("dd-MMM-yyyy");
                     string pickDate = Convert.ToDateTime(spinOptionalLeave).ToString("dd-MMM-yyyy");
                     if (dt != pickDate) {
                         DisplayError("Optional holiday date should be same with application date", isshow: true);

@@ -52,7 +52,7 @@ namespace SmartLMS.Pages
             {
                 TextviewTotalnoofdays.Text = "";
                 totalno_ofdays = "";
-                TextViewLeaveForFinancialYear.Text = "View Leaves for Financial Year " + Convert.ToString(sharedPref.Fyear.ToString());
+                TextViewLeaveForFinancialYear.Text = "View Leaves for Financial Year " + sharedPref.Fyear.ToString();
                 TextViewleaveEmpname.Text = "Employee : " + sharedPref.EMPNAME;
                 if (!string.IsNullOrEmpty(sharedPref.LeaveHodName))
                 {
@@ -73,25 +73,25 @@ namespace SmartLMS.Pages
 
 
                 //spinner year
-                int meorecord = Convert.ToInt32(sharedPref.Fyear.ToString());
-                int meorecord1 = Convert.ToInt32(sharedPref.Fyear.ToString());
-                meorecord = meorecord - 1;
-                string m1 = meorecord.ToString();
-                string meorecord2 = meorecord1.ToString();
-                List<string> s = new List<string> { m1, meorecord2 };
+                int previousYear = sharedPref.Fyear;
+                int currentYear = sharedPref.Fyear;
+                previousYear = previousYear - 1;
+                string previousYearText = previousYear.ToString();
+                string currentYearText = currentYear.ToString();
+                List<string> yearList = new List<string> { previousYearText, currentYearText };
 
                 spinnerddlyear.ItemsSource = null;
-                spinnerddlyear.ItemsSource = s;
+                spinnerddlyear.ItemsSource = yearList;
                 spinnerddlyear.SelectedIndex = 1;
                 // Changing the year stores it in shared preferences and reloads the leave details
                 // before clearing the form, so later reads of Fyear see the new year.
                 spinnerddlyear.SelectedIndexChanged += async (sender, e) =>
                 {
                     var spinner = (Picker)sender;
-                    var spinnervalues = spinner.SelectedIndex;
-                    if (spinnervalues != -1) // At start it is -1 (no selection)
+                    var selectedIndex = spinner.SelectedIndex;
+                    if (selectedIndex != -1) // At start it is -1 (no selection)
                     {
-                        string selectedspinnervalue = (string)spinner.ItemsSource[spinnervalues];
+                        string selectedspinnervalue = (string)spinner.ItemsSource[selectedIndex];
                         sharedPref.SetFyear(Convert.ToInt32(selectedspinnervalue));
                         await GetApplyLeaveDetails(Convert.ToInt32(selectedspinnervalue));
                         ResetLeaveParameter();
@@ -110,26 +110,26 @@ namespace SmartLMS.Pages
                 OptionalLeaveDayList.Add("Select");
                 if (objOptionalHolidayList != null && objOptionalHolidayList.Count > 0)
                 {
-                    foreach (objOptionalHoliday vm in objOptionalHolidayList)
+                    foreach (objOptionalHoliday holiday in objOptionalHolidayList)
                     {
-                        OptionalLeaveDayList.Add(vm.DateText);
+                        OptionalLeaveDayList.Add(holiday.DateText);
                     }
                     spinnerOptionalLeave.ItemsSource = OptionalLeaveDayList;
                     spinnerOptionalLeave.SelectedIndex = 0;
                     spinnerOptionalLeave.SelectedIndexChanged += (sender, e) =>
                     {
                         var spinner = (Picker)sender;
-                        var spinnervalues = spinner.SelectedIndex;
-                        if (spinnervalues > 0) // At start it is -1 (no selection)
+                        var selectedIndex = spinner.SelectedIndex;
+                        if (selectedIndex > 0) // At start it is -1 (no selection)
                         {
-                            string selectedspinnervalue = (string)spinner.ItemsSource[spinnervalues];
-                            foreach (objOptionalHoliday vm in objOptionalHolidayList)
+                            string selectedspinnervalue = (string)spinner.ItemsSource[selectedIndex];
+                            foreach (objOptionalHoliday holiday in objOptionalHolidayList)
                             {
                                 // The match is by Contains on the display text. Every matching
                                 // holiday is applied in turn, so the last match sets both dates.
-                                if (vm.DateText.Contains(selectedspinnervalue))
+                                if (holiday.DateText.Contains(selectedspinnervalue))
                                 {
-                                    spinOptionalLeave = vm.Date;
+                                    spinOptionalLeave = holiday.Date;
                                     DateTime optionalHoliday = Convert.ToDateTime(spinOptionalLeave);
                                     // An optional holiday is a single day, so From and To are both
                                     // set to it.
@@ -156,11 +156,11 @@ namespace SmartLMS.Pages
                 spinnerLeaveFrom.SelectedIndexChanged += (sender, e) =>
                 {
                     var spinner = (Picker)sender;
-                    var spinnervalues = spinner.SelectedIndex;
-                    if (spinnervalues != -1) // At start it is -1 (no selection)
+                    var selectedIndex = spinner.SelectedIndex;
+                    if (selectedIndex != -1) // At start it is -1 (no selection)
                     {
-                        spinLeavedayFrom = (string)spinner.ItemsSource[spinnervalues];
-                        spinleavedayfromselectedval = spinnervalues;
+                        spinLeavedayFrom = (string)spinner.ItemsSource[selectedIndex];
+                        spinleavedayfromselectedval = selectedIndex;
                         ResetLeaveParameter();
 
                     }
@@ -174,11 +174,11 @@ namespace SmartLMS.Pages
                 spinnerLeaveTo.Unfocused += (sender, e) =>
                 {
                     var spinner = (Picker)sender;
-                    var spinnervalues = spinner.SelectedIndex;
-                    if (spinnervalues != -1) // At start it is -1 (no selection)
+                    var selectedIndex = spinner.SelectedIndex;
+                    if (selectedIndex != -1) // At start it is -1 (no selection)
                     {
-                        spinLeavedayTo = (string)spinner.ItemsSource[spinnervalues];
-                        spinleavedaytoselectedval = spinnervalues;
+                        spinLeavedayTo = (string)spinner.ItemsSource[selectedIndex];
+                        spinleavedaytoselectedval = selectedIndex;
                         ResetLeaveParameter();
 
                     }
@@ -204,10 +204,10 @@ namespace SmartLMS.Pages
                     {
                         if (CheckDate(Convert.ToString(DatePickerLeaveTo.Date)) == true)
                         {
-                            if (!(System.Convert.ToDateTime(this.DatePickerLeaveTo.Date) >= System.Convert.ToDateTime(this.DatePickerLeaveFrom.Date)))
+                            if (!(this.DatePickerLeaveTo.Date >= this.DatePickerLeaveFrom.Date))
                             {
 
-                                await this.DisplayAlert("Alert", "Please select date after " + Convert.ToString(this.DatePickerLeaveFrom.Date.ToLongDateString()), "OK");
+                                await this.DisplayAlert("Alert", "Please select date after " + this.DatePickerLeaveFrom.Date.ToLongDateString(), "OK");
                             }
                         }
                     }
@@ -231,9 +231,9 @@ namespace SmartLMS.Pages
                 if (ddleavetype != null)
                 {
 
-                    foreach (objGetEmpLeaveData vm in ddleavetype)
+                    foreach (objGetEmpLeaveData leaveType in ddleavetype)
                     {
-                        leaveTypes.Add(vm.LeaveName);
+                        leaveTypes.Add(leaveType.LeaveName);
 
                     }
 
@@ -245,7 +245,7 @@ namespace SmartLMS.Pages
                         {
                             var spinner = (Picker)sender;
                             var selectedIndex = spinner.SelectedIndex;
-                            if (!(System.Convert.ToDateTime(this.DatePickerLeaveTo.Date) >= System.Convert.ToDateTime(this.DatePickerLeaveFrom.Date)))
+                            if (!(this.DatePickerLeaveTo.Date >= this.DatePickerLeaveFrom.Date))
                             {
                                 await this.DisplayAlert("Alert", "Please select date after " + Convert.ToString(this.DatePickerLeaveFrom.Date), "OK");
                             }
@@ -278,7 +278,7 @@ namespace SmartLMS.Pages
                                 // The leave name is expected as "SHORT:rest". The text before the
                                 // first colon decides which extra sections are shown: outdoor duty
                                 // times for OD, optional holiday picker for OH.
-                                string leaveShortName = spinleavetypeselectedvalname.ToString().Split(':')[0].ToString() as string;
+                                string leaveShortName = spinleavetypeselectedvalname.ToString().Split(':')[0];
                                 StackLayoutReasonSection.IsVisible = true;
                                 if (leaveShortName == "OD")
                                 {
@@ -313,14 +313,14 @@ namespace SmartLMS.Pages
                                 {
                                     string res = "";
 
-                                    int megid1234 = 0;
+                                    int holidayCountEmpId = 0;
 
                                     // Only non-admin users send their own employee id. ADMIN and
                                     // SUPERADMIN send 0 to the holiday count.
                                     if (sharedPref.USERTYPE.ToString() != "ADMIN" && sharedPref.USERTYPE.ToString() != "SUPERADMIN")
                                     {
 
-                                        megid1234 = Convert.ToInt32(sharedPref.EMPID.ToString());
+                                        holidayCountEmpId = Convert.ToInt32(sharedPref.EMPID);
 
                                     }
 
@@ -332,7 +332,7 @@ namespace SmartLMS.Pages
                                          .Select(x => x.Leaveid).ToArray().First());
 
                                     StartProgressDialog("Please wait...", true);
-                                    res = await apl.WOHL_Count(Convert.ToString(megid1234), Convert.ToString(DatePickerLeaveFrom.Date), Convert.ToString(DatePickerLeaveTo.Date), System.Convert.ToString(ddleavetypeslecteditemval));
+                                    res = await apl.WOHL_Count(Convert.ToString(holidayCountEmpId), Convert.ToString(DatePickerLeaveFrom.Date), Convert.ToString(DatePickerLeaveTo.Date), ddleavetypeslecteditemval);
                                     StartProgressDialog("", false);
 
                                     // Any non-negative reply is treated as a holiday count. The
@@ -452,18 +452,18 @@ namespace SmartLMS.Pages
                 };
 
                 //View Leaves for Financial Year
-                var gestureRecognizerFushstaffEntryReport = new TapGestureRecognizer();
-                gestureRecognizerFushstaffEntryReport.Tapped += (s, e) =>
+                var financialYearLeavesTapGesture = new TapGestureRecognizer();
+                financialYearLeavesTapGesture.Tapped += (s, e) =>
                 {
                     ListViewFinancialYearLeaves.ItemsSource = empFinancialYEarLeavesList;
                     ListViewFinancialYearLeaves.IsVisible = true;
                     overlayFinancialYearLeaves.IsVisible = true;
                     // The title shows the year stored in shared preferences at tap time, which the
                     // year picker may have changed.
-                    OverlayTitle.Text = "Leaves for Financial Year " + Convert.ToString((Convert.ToInt32(sharedPref.Fyear)));
+                    OverlayTitle.Text = "Leaves for Financial Year " + Convert.ToString(sharedPref.Fyear);
 
                 };
-                FrameLeaveForFinancialYear.GestureRecognizers.Add(gestureRecognizerFushstaffEntryReport);
+                FrameLeaveForFinancialYear.GestureRecognizers.Add(financialYearLeavesTapGesture);
 
                 //Applied Leaves
                 empLeaveEntryData = JsonConvert.DeserializeObject<ObservableCollection<objGetEmployeeReturn>>(sharedPref.serializedEmpLeaveEntryList);
@@ -509,8 +509,8 @@ namespace SmartLMS.Pages
 
                         // Dates are sent as "d MMM yyyy", for example "7 Mar 2024". The month name
                         // follows the current culture.
-                        string appFrmDt = Convert.ToString(string.Concat(new string[] { (this.DatePickerLeaveFrom.Date).Day.ToString(), " ", (this.DatePickerLeaveFrom.Date).ToString("MMM"), " ", (this.DatePickerLeaveFrom.Date).Year.ToString() }));
-                        string appToDt = Convert.ToString(string.Concat(new string[] { (this.DatePickerLeaveTo.Date).Day.ToString(), " ", (this.DatePickerLeaveTo.Date).ToString("MMM"), " ", (this.DatePickerLeaveTo.Date).Year.ToString() }));
+                        string appFrmDt = string.Concat(new string[] { (this.DatePickerLeaveFrom.Date).Day.ToString(), " ", (this.DatePickerLeaveFrom.Date).ToString("MMM"), " ", (this.DatePickerLeaveFrom.Date).Year.ToString() });
+                        string appToDt = string.Concat(new string[] { (this.DatePickerLeaveTo.Date).Day.ToString(), " ", (this.DatePickerLeaveTo.Date).ToString("MMM"), " ", (this.DatePickerLeaveTo.Date).Year.ToString() });
                         string appOnDt = string.Concat(new string[] { (DateTime.Now).Day.ToString(), " ", DateTime.Now.Date.ToString("MMM"), " ", (DateTime.Now).Year.ToString() });
                         int p_leaveid = Convert.ToInt32(ddleavetypeslecteditemval);
 
@@ -524,11 +524,11 @@ namespace SmartLMS.Pages
                         // The half-day codes sent are the picker indexes: 0 for full day, 1 for
                         // first half, 2 for second half.
                         if (spinleavedayfromselectedval > 0)
-                            p_leavedaystart = ((int)(spinleavedayfromselectedval));
+                            p_leavedaystart = spinleavedayfromselectedval;
                         else
                             p_leavedaystart = 0;
                         if (spinleavedaytoselectedval > 0)
-                            p_leavedayend = ((int)(spinleavedaytoselectedval));
+                            p_leavedayend = spinleavedaytoselectedval;
                         else
                             p_leavedayend = 0;
                         string p_loginid = this.sharedPref.USERID.ToString();
@@ -544,8 +544,8 @@ namespace SmartLMS.Pages
                             // first '-', so a message may itself contain '-'. A reply with no
                             // dash makes res[1] throw.
                             string[] res = leaveRuleResult.Split(new[] { '-' }, 2);
-                            string FlagRes = res[0].ToString();
-                            string Message = res[1].ToString();
+                            string FlagRes = res[0];
+                            string Message = res[1];
 
                             // Convert.ToBoolean accepts only "True" or "False" (case-insensitive),
                             // and throws on anything else.
@@ -557,8 +557,8 @@ namespace SmartLMS.Pages
                                     // The save reply follows the same "flag-mail" shape. The
                                     // second part is passed, uppercased, to the mail call.
                                     string[] res1 = InsUpResult.Split('-');
-                                    string ProceedFlag = res1[0].ToString();
-                                    string MailTo = res1[1].ToString();
+                                    string ProceedFlag = res1[0];
+                                    string MailTo = res1[1];
                                     if (Convert.ToBoolean(ProceedFlag))
                                     {
                                         // Refresh APPLied Leave Listview Data
@@ -668,16 +668,16 @@ namespace SmartLMS.Pages
                         item.IsButtonEnabled = true;
                     }
 
-                    if (Convert.ToString(item.Status).Trim() == "Pending")
+                    if (item.Status.Trim() == "Pending")
                     {
                         item.btnText = "PullBack";
                         item.IsButtonEnabled = true;
                     }
-                    if (Convert.ToString(item.Status).Trim() == "Sanctioned")
+                    if (item.Status.Trim() == "Sanctioned")
                     {
                         // A blank CancelRequest is treated as a cancel already requested, so the
                         // button is disabled.
-                        if ((!string.IsNullOrEmpty(item.CancelRequest)) && Convert.ToBoolean(Convert.ToString(item.CancelRequest).Trim()) == false)
+                        if ((!string.IsNullOrEmpty(item.CancelRequest)) && Convert.ToBoolean(item.CancelRequest.Trim()) == false)
                         {
                             item.btnText = "Cancel Leave";
                             item.IsButtonEnabled = true;
@@ -688,7 +688,7 @@ namespace SmartLMS.Pages
                             item.IsButtonEnabled = false;
                         }
                     }
-                    if (Convert.ToString(item.Status).Trim() == "Rejected")
+                    if (item.Status.Trim() == "Rejected")
                     {
                         item.btnText = "Delete";
                         item.IsButtonEnabled = true;
@@ -763,46 +763,46 @@ namespace SmartLMS.Pages
         {
             // The entry is looked up by the button's CommandParameter against LeaveEntryId. First
             // throws if the list has changed and the id is gone.
-            objGetEmployeeReturn selectedLocation =
+            objGetEmployeeReturn selectedLeave =
             empLeaveEntryData.First(item => item.LeaveEntryId == ((sender as Button).CommandParameter).ToString());
 
-            if (selectedLocation.Status.ToString().Trim() == "Pending")
+            if (selectedLeave.Status.ToString().Trim() == "Pending")
             {
 
-                bool action = await Application.Current.MainPage.DisplayAlert("Confirmation", "Do you want to pullback the applied the leave (" + selectedLocation.FromDate.ToString().Trim() + " - " + selectedLocation.ToDate.ToString().Trim() + ")?", "Yes", "No");
+                bool action = await Application.Current.MainPage.DisplayAlert("Confirmation", "Do you want to pullback the applied the leave (" + selectedLeave.FromDate.ToString().Trim() + " - " + selectedLeave.ToDate.ToString().Trim() + ")?", "Yes", "No");
                 if (action)
                 {
 
                     this.overlayAppliedLeaves.IsVisible = false;
-                    await GetLeaveEntryAfterAlert(selectedLocation);
+                    await GetLeaveEntryAfterAlert(selectedLeave);
 
                 }
 
             }
             // The status checks are separate ifs, not else-ifs, but the statuses exclude each
             // other, so at most one prompt is shown.
-            if (selectedLocation.Status.ToString().Trim() == "Sanctioned")
+            if (selectedLeave.Status.ToString().Trim() == "Sanctioned")
             {
                 // Convert.ToBoolean of a null CancelRequest gives false, so a cancel prompt is
                 // offered here. The list builder disables that button in the same case, so the
                 // prompt is not reachable through that button.
-                if (!Convert.ToBoolean(selectedLocation.CancelRequest))
+                if (!Convert.ToBoolean(selectedLeave.CancelRequest))
                 {
-                    bool action = await Application.Current.MainPage.DisplayAlert("Confirmation", "Do you want to cancel the sanctioned leave (" + selectedLocation.FromDate.ToString().Trim() + " - " + selectedLocation.ToDate.ToString().Trim() + ")?", "Yes", "No");
+                    bool action = await Application.Current.MainPage.DisplayAlert("Confirmation", "Do you want to cancel the sanctioned leave (" + selectedLeave.FromDate.ToString().Trim() + " - " + selectedLeave.ToDate.ToString().Trim() + ")?", "Yes", "No");
                     if (action)
                     {
                         this.overlayAppliedLeaves.IsVisible = false;
-                        await GetLeaveEntryAfterAlert(selectedLocation);
+                        await GetLeaveEntryAfterAlert(selectedLeave);
                     }
                 }
             }
-            if (selectedLocation.Status.ToString().Trim() == "Rejected")
+            if (selectedLeave.Status.ToString().Trim() == "Rejected")
             {
-                bool action = await Application.Current.MainPage.DisplayAlert("Confirmation", "Do you want to delete the rejected leave (" + selectedLocation.FromDate.ToString().Trim() + " - " + selectedLocation.ToDate.ToString().Trim() + ")?", "Yes", "No");
+                bool action = await Application.Current.MainPage.DisplayAlert("Confirmation", "Do you want to delete the rejected leave (" + selectedLeave.FromDate.ToString().Trim() + " - " + selectedLeave.ToDate.ToString().Trim() + ")?", "Yes", "No");
                 if (action)
                 {
                     this.overlayAppliedLeaves.IsVisible = false;
-                    await GetLeaveEntryAfterAlert(selectedLocation);
+                    await GetLeaveEntryAfterAlert(selectedLeave);
                 }
 
             }

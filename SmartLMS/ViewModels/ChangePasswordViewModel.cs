@@ -137,12 +137,12 @@ namespace SmartLMS.ViewModels
                 FinalResult = "Please enter Confirm Your New Password";
                 ShowMessage = true;
             }
-            else if (Convert.ToString(entryOldPassword) == Convert.ToString(entryNewPassword))
+            else if (entryOldPassword == entryNewPassword)
             {
                 FinalResult = "New Password cannot be same as Old Password";
                 ShowMessage = true;
             }
-            else if (Convert.ToString(entryNewPassword) != Convert.ToString(entryconfirmNewPassword))
+            else if (entryNewPassword != entryconfirmNewPassword)
             {
                 FinalResult = "New Password Does not match";
                 ShowMessage = true;

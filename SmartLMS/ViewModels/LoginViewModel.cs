@@ -114,7 +114,7 @@ namespace SmartLMS.ViewModels
             // here. Both keep their default of false.
             if (App.ActivateMobileVerification)
             {
-                //1)step 1: check if user is already configured, then auto fill username for normal login (dont ask for auto login)
+                //check if user is already configured, then auto fill username for normal login (dont ask for auto login)
                 if (sharedPref.MobileConfigured && !string.IsNullOrEmpty(sharedPref.LOGINID))
                 {
                     UserId = sharedPref.LOGINID;
@@ -172,8 +172,8 @@ namespace SmartLMS.ViewModels
                 {
                     // The backing fields are used here. They hold the same values as UserId and
                     // Password.
-                    UserManagement action = new UserManagement { LoginId = userId, PWord = password };
-                    string validLogin = await applogic.ValidateLogin(action);
+                    UserManagement credentials = new UserManagement { LoginId = userId, PWord = password };
+                    string validLogin = await applogic.ValidateLogin(credentials);
 
                     // The reply is matched by substring, case-sensitive. "true" is tested before
                     // "false", so a reply containing both counts as success. Any other reply is
@@ -200,7 +200,7 @@ namespace SmartLMS.ViewModels
                         }
                         catch (Exception e)
                         {
-                            FinalResult = "Error on Login Validation :" + Convert.ToString(e.Message);
+                            FinalResult = "Error on Login Validation :" + e.Message;
                             ShowMessage = true;
                         }
                     }
