@@ -21,8 +21,8 @@ namespace SmartLMS.Pages
             NavigationPage.SetHasNavigationBar(this, false);
             // Only the Content of a new HomePage is moved into PlaceHolder; the HomePage instance
             // itself is never shown or pushed.
-            HomePage h = new HomePage();
-            PlaceHolder.Content = h.Content;
+            HomePage homePage = new HomePage();
+            PlaceHolder.Content = homePage.Content;
 
             lblHome.FontAttributes = FontAttributes.Bold;
             lblHome.TextColor = Color.FromHex("#2980B9");
@@ -39,8 +39,8 @@ namespace SmartLMS.Pages
         /// </summary>
         private void TapGestureRecognizer_Tapped_4(object sender, EventArgs e)
         {
-            HomePage h = new HomePage();
-            PlaceHolder.Content = h.Content;
+            HomePage homePage = new HomePage();
+            PlaceHolder.Content = homePage.Content;
 
             lblHome.FontAttributes = FontAttributes.Bold;
             lblTimecard.FontAttributes = FontAttributes.None;
@@ -61,8 +61,8 @@ namespace SmartLMS.Pages
         {
             // A new TimeCardPage is built on every tap, so this tab does not keep its earlier
             // content.
-            TimeCardPage t = new TimeCardPage();
-            PlaceHolder.Content = t.Content;
+            TimeCardPage timeCardPage = new TimeCardPage();
+            PlaceHolder.Content = timeCardPage.Content;
 
             lblHome.FontAttributes = FontAttributes.None;
             lblTimecard.FontAttributes = FontAttributes.Bold;
@@ -101,8 +101,8 @@ namespace SmartLMS.Pages
 
         private void TapGestureRecognizer_Tapped_2(object sender, EventArgs e)
         {
-            RegularizePage r = new RegularizePage();
-            PlaceHolder.Content = r.Content;
+            RegularizePage regularizePage = new RegularizePage();
+            PlaceHolder.Content = regularizePage.Content;
 
             lblHome.FontAttributes = FontAttributes.None;
             lblTimecard.FontAttributes = FontAttributes.None;

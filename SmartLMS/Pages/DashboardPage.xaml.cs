@@ -37,30 +37,30 @@ namespace SmartLMS.Pages
             // labels as they are.
             if (sharedPref.USERTYPE.ToString() == "EMPLOYEE" || sharedPref.USERTYPE.ToString() == "HOD" || sharedPref.USERTYPE.ToString() == "RECOMMEND")
             {
-                var ExecObjGetEmployeeReturn = await apl.Dashboard_WidgetData(sharedPref.EMPID, sharedPref.USERTYPE);
-                if (ExecObjGetEmployeeReturn != null)
+                var widgetData = await apl.Dashboard_WidgetData(sharedPref.EMPID, sharedPref.USERTYPE);
+                if (widgetData != null)
                 {
                     // A count of "-1" leaves that tile's count and description untouched, so they
                     // keep their earlier or default text.
-                    if (ExecObjGetEmployeeReturn.InfoHLCount != "-1")
+                    if (widgetData.InfoHLCount != "-1")
                     {
-                        TextViewInfoHLCount.Text = ExecObjGetEmployeeReturn.InfoHLCount;
-                        TextViewInfoHLDescription.Text = ExecObjGetEmployeeReturn.InfoHLDescription;
+                        TextViewInfoHLCount.Text = widgetData.InfoHLCount;
+                        TextViewInfoHLDescription.Text = widgetData.InfoHLDescription;
                     }
-                    if (ExecObjGetEmployeeReturn.InfoTCCount != "-1")
+                    if (widgetData.InfoTCCount != "-1")
                     {
-                        TextViewInfoTCCount.Text = ExecObjGetEmployeeReturn.InfoTCCount;
-                        TextViewInfoTCDescription.Text = ExecObjGetEmployeeReturn.InfoTCDescription;
+                        TextViewInfoTCCount.Text = widgetData.InfoTCCount;
+                        TextViewInfoTCDescription.Text = widgetData.InfoTCDescription;
                     }
-                    if (ExecObjGetEmployeeReturn.InfoPLCount != "-1")
+                    if (widgetData.InfoPLCount != "-1")
                     {
-                        TextViewInfoPLCount.Text = ExecObjGetEmployeeReturn.InfoPLCount;
-                        TextViewInfoPLDescription.Text = ExecObjGetEmployeeReturn.InfoPLDescription;
+                        TextViewInfoPLCount.Text = widgetData.InfoPLCount;
+                        TextViewInfoPLDescription.Text = widgetData.InfoPLDescription;
                     }
-                    if (ExecObjGetEmployeeReturn.InfoRegCount != "-1")
+                    if (widgetData.InfoRegCount != "-1")
                     {
-                        TextViewInfoRegCount.Text = ExecObjGetEmployeeReturn.InfoRegCount;
-                        TextViewInfoRegDescription.Text = ExecObjGetEmployeeReturn.InfoRegDescription;
+                        TextViewInfoRegCount.Text = widgetData.InfoRegCount;
+                        TextViewInfoRegDescription.Text = widgetData.InfoRegDescription;
                     }
                 }
             }

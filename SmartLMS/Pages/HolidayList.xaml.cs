@@ -41,15 +41,15 @@ namespace SmartLMS.Pages
             if(list != null)
             {
                 spinnerYear.ItemsSource = list;
-                string currentyesr = "";
+                string lastListedYear = "";
                 // Keeps the last item the list yields, so the years are expected in ascending
                 // order for the latest to be preselected; an empty list leaves no selection.
                 foreach (var item in list)
                 {
-                    currentyesr = item;
+                    lastListedYear = item;
                 }
-                if(!string.IsNullOrEmpty(currentyesr))
-                    spinnerYear.SelectedItem = currentyesr;
+                if(!string.IsNullOrEmpty(lastListedYear))
+                    spinnerYear.SelectedItem = lastListedYear;
             }
         }
         private async void spinnerYear_SelectedIndexChanged(object sender, EventArgs e)

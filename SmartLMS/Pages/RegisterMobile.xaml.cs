@@ -32,8 +32,8 @@ namespace SmartLMS.Pages
                 if (!string.IsNullOrEmpty(entryEmailAddress.Text.Trim()))
                 {
                     var numbers = new[] { "1", "2", "3", "4", "5", "6", "7", "8", "9", "0"};
-                    string randomize_letter = string.Empty;
-                    string randomize_letter2 = string.Empty;
+                    string otpDigit = string.Empty;
+                    string generatedOtp = string.Empty;
                     
                     if (string.IsNullOrEmpty(sharedPref.OTP.Trim()))
                     {
@@ -41,39 +41,39 @@ namespace SmartLMS.Pages
                         {
                             for (int i = 0; i < 5;i++ )
                             {
-                                randomize_letter = numbers[NextSecureIndex(randomgenerator, numbers.Length)];
-                                randomize_letter2 += randomize_letter;
+                                otpDigit = numbers[NextSecureIndex(randomgenerator, numbers.Length)];
+                                generatedOtp += otpDigit;
                             }
                         }
 
-                        sharedPref.OTP = randomize_letter2;
+                        sharedPref.OTP = generatedOtp;
                     }
                     else
                     {
-                        randomize_letter2 = sharedPref.OTP;
+                        generatedOtp = sharedPref.OTP;
                     }
 
                     StartProgressDialog("Generating OTP", true);
 
 
                     //RegisterMobileSendEmail
-                    var _employeeNo = await apl.RegisterMobileSendEmail(entryEmailAddress.Text, randomize_letter2);
+                    var sendEmailReply = await apl.RegisterMobileSendEmail(entryEmailAddress.Text, generatedOtp);
                     
-                    if (_employeeNo != null)
+                    if (sendEmailReply != null)
                     {
-                        if (!string.IsNullOrEmpty(_employeeNo) && _employeeNo.Contains("Success") == true)
+                        if (!string.IsNullOrEmpty(sendEmailReply) && sendEmailReply.Contains("Success") == true)
                         {
-                            string[] employeeNos = _employeeNo.Split('|');
-                            sharedPref.LOGINID = employeeNos[0].ToString();
+                            string[] replyParts = sendEmailReply.Split('|');
+                            sharedPref.LOGINID = replyParts[0];
                             sharedPref.EMailId = entryEmailAddress.Text;
 
 
-                            updateControls(false, true, false, true, false, false, sharedPref.EMailId, _employeeNo, false, Convert.ToString(RegistrationStep.Step2_VerifyOTPStage));
+                            updateControls(false, true, false, true, false, false, sharedPref.EMailId, sendEmailReply, false, Convert.ToString(RegistrationStep.Step2_VerifyOTPStage));
                         }
-                        else if (!string.IsNullOrEmpty(_employeeNo) && _employeeNo.Contains("Error") == true)
+                        else if (!string.IsNullOrEmpty(sendEmailReply) && sendEmailReply.Contains("Error") == true)
                         {
 
-                            DisplayError(_employeeNo, true);
+                            DisplayError(sendEmailReply, true);
                         }
                         else
                         {
@@ -172,24 +172,24 @@ namespace SmartLMS.Pages
                     entryNewPasswordAgain.Focus();
                     return;
                 }
-                if (Convert.ToString(entryNewPassword.Text) != Convert.ToString(entryNewPasswordAgain.Text))
+                if (entryNewPassword.Text != entryNewPasswordAgain.Text)
                 {
                     lblResponse.Text = "Password Does not match";
                     return;
                 }
-                if (Convert.ToString(sharedPref.LOGINID) == Convert.ToString(entryNewPassword.Text))
+                if (sharedPref.LOGINID == entryNewPassword.Text)
                 {
                     lblResponse.Text = "You cannot set your Password as your Employee/Login Code";
                     return;
                 }
 
                 StartProgressDialog("Please wait...", true);
-                var _reserPass = await apl.ResetPassword(entryNewPassword.Text, sharedPref.EMailId);
+                var _resetPasswordReply = await apl.ResetPassword(entryNewPassword.Text, sharedPref.EMailId);
                 StartProgressDialog("", false);
-                if (_reserPass != null)
+                if (_resetPasswordReply != null)
                 {
-                    await DisplayAlert("", _reserPass, "ok");
-                    if (!_reserPass.ToUpper().Contains("ERROR"))
+                    await DisplayAlert("", _resetPasswordReply, "ok");
+                    if (!_resetPasswordReply.ToUpper().Contains("ERROR"))
                     {
                         StartProgressDialog("Registration Completed", true);
                         sharedPref.MobileConfigured = true; //register OTP successfuly

@@ -15,9 +15,7 @@ namespace SmartLMS.Pages
         private async Task<string> InformByMail(string mailTo, string proceedFlag)
         {
             // EMPID is converted to text because the call takes every argument as a string.
-            string informResponse = await apl.Reg_InformByMail(mailTo, proceedFlag, sharedPref.EMPID.ToString());
-
-            return informResponse;
+            return await apl.Reg_InformByMail(mailTo, proceedFlag, sharedPref.EMPID.ToString());
 
         }
     }

@@ -537,8 +537,7 @@ namespace SmartLMS.Pages
 			listView.IsVisible = false;
 			listView.WidthRequest = 1242.0;
 			listView.RowHeight = 40;
-			var templateLoader = new ca();
-			templateLoader.parentValues = new object[] { listItemTemplate, listView, listFlex, listStack, listScroll, listSection, listPanel, listBackground, listOverlay, rootLayout, pageBackground, this };
+			var templateLoader = new RegularizedRowTemplate();
 			templateLoader.root = this;
 			((IDataTemplate)listItemTemplate).LoadTemplate = templateLoader.LoadDataTemplate;
 			listView.ItemTemplate = listItemTemplate;

@@ -8,9 +8,8 @@ namespace SmartLMS.Pages
 {
     public partial class RegularizePage : ContentPage
     {
-        private sealed partial class ca
+        private sealed partial class RegularizedRowTemplate
         {
-            internal object[] parentValues;
             internal RegularizePage root;
 
             /// <summary>

@@ -39,8 +39,7 @@ namespace SmartLMS.Pages
             if (sharedPref.USERTYPE.ToString() == "EMPLOYEE" || sharedPref.USERTYPE.ToString() == "HOD" || sharedPref.USERTYPE.ToString() == "RECOMMEND")
             {
                 StartProgressDialog("Please Wait", true);
-                ObservableCollection<objGetEmployeeReturn> _regularizationEntryList = await GetRegEntry(Convert.ToInt32(sharedPref.EMPID.ToString()));
-                RegularizationEntryList = _regularizationEntryList;
+                RegularizationEntryList = await GetRegEntry(Convert.ToInt32(sharedPref.EMPID.ToString()));
                 if (RegularizationEntryList != null && RegularizationEntryList.Count > 0)
                 {
                     StartProgressDialog("Please Wait", false);
@@ -160,7 +159,7 @@ namespace SmartLMS.Pages
                     // Stored as "d MMM yyyy" (for example "5 Mar 2024") so that CheckDate and
                     // IsValid can read it back with DateTime.Parse; a format that the current
                     // culture cannot parse would make those checks fail or throw.
-                    regularizeFromDate = Convert.ToString(DatePickerRegFrom.Date.Day.ToString() + " " + DatePickerRegFrom.Date.ToString("MMM") + " " + DatePickerRegFrom.Date.Year.ToString());
+                    regularizeFromDate = DatePickerRegFrom.Date.Day.ToString() + " " + DatePickerRegFrom.Date.ToString("MMM") + " " + DatePickerRegFrom.Date.Year.ToString();
                     Button_DatePickerRegFrom.Text = DatePickerRegFrom.Date.Day.ToString() + " " + DatePickerRegFrom.Date.ToString("MMM") + " " + DatePickerRegFrom.Date.Year.ToString();
                 };
             };
@@ -169,7 +168,7 @@ namespace SmartLMS.Pages
             {
                 // regularizeFromDate is empty until the From picker has closed once, so this parse
                 // fails and the To picker will not open before a From date exists.
-                if (CheckDate(Convert.ToString(regularizeFromDate)))
+                if (CheckDate(regularizeFromDate))
                 {
                     // Keeps the To date on or after the chosen From date at selection time;
                     // IsValid checks the order again because the From date can be changed later.
@@ -187,7 +186,7 @@ namespace SmartLMS.Pages
                 // like the From handler.
                 DatePickerRegTo.Unfocused += (sender2, e2) =>
                 {
-                    regularizeToDate = Convert.ToString(DatePickerRegTo.Date.Day.ToString() + " " + DatePickerRegTo.Date.ToString("MMM") + " " + DatePickerRegTo.Date.Year.ToString());
+                    regularizeToDate = DatePickerRegTo.Date.Day.ToString() + " " + DatePickerRegTo.Date.ToString("MMM") + " " + DatePickerRegTo.Date.Year.ToString();
                     Button_DatePickerRegTo.Text = DatePickerRegTo.Date.Day.ToString() + " " + DatePickerRegTo.Date.ToString("MMM") + " " + DatePickerRegTo.Date.Year.ToString();
                 };
             };
@@ -234,12 +233,12 @@ namespace SmartLMS.Pages
                             // The form is cleared before the flag is checked, so entries are lost
                             // even when the service declines the request.
                             ResetControls();
-                            string[] s = result.Split('-');
-                            string ProceedFlag = s[0].ToString();
-                            string Message = s[1].ToString();
-                            if (s.Count() > 2)
+                            string[] resultParts = result.Split('-');
+                            string ProceedFlag = resultParts[0];
+                            string Message = resultParts[1];
+                            if (resultParts.Count() > 2)
                             {
-                                MailTo = Convert.ToString(s[2]);
+                                MailTo = resultParts[2];
                             }
                             if (Convert.ToBoolean(ProceedFlag))
                             {
@@ -273,9 +272,9 @@ namespace SmartLMS.Pages
                         {
                             // On a non-"true" reply the same "flag-message" shape is assumed; a
                             // reply without '-' throws here.
-                            string[] s = result.Split('-');
-                            string ProceedFlag = s[0].ToString();
-                            string Message = s[1].ToString();
+                            string[] resultParts = result.Split('-');
+                            string ProceedFlag = resultParts[0];
+                            string Message = resultParts[1];
                             ErrorMessage = Message;
                             DisplayError(ErrorMessage, true);
                         }
@@ -344,17 +343,17 @@ namespace SmartLMS.Pages
                     if (ob.Status.Trim() == "Pending")
                         ob.IsButtonEnabled = true;
 
-                    if (Convert.ToString(ob.Status).Trim() == "Pending")
+                    if (ob.Status.Trim() == "Pending")
                     {
                         ob.btnText = "PullBack";
                         ob.IsButtonEnabled = true;
                     }
-                    if (Convert.ToString(ob.Status).Trim() == "Sanctioned")
+                    if (ob.Status.Trim() == "Sanctioned")
                     {
                         ob.btnText = "Sanctioned";
                         ob.IsButtonEnabled = false;
                     }
-                    if (Convert.ToString(ob.Status).Trim() == "Rejected")
+                    if (ob.Status.Trim() == "Rejected")
                     {
                         ob.btnText = "Delete";
                         ob.IsButtonEnabled = true;
@@ -382,33 +381,33 @@ namespace SmartLMS.Pages
         {
             // First throws when no record has the button's RecordId; records are matched on the
             // list last stored in RegularizationEntryList.
-            objGetEmployeeReturn selectedLocation = RegularizationEntryList.First(item => item.RecordId == (sender as Button).CommandParameter.ToString());
-            if (selectedLocation.Status.ToString().Trim() == "Pending")
+            objGetEmployeeReturn selectedEntry = RegularizationEntryList.First(item => item.RecordId == (sender as Button).CommandParameter.ToString());
+            if (selectedEntry.Status.ToString().Trim() == "Pending")
             {
-                if (await Application.Current.MainPage.DisplayAlert("Confirmation", "Do you want to pullback this Punch (" + selectedLocation.FromDate.ToString().Trim() + " - " + selectedLocation.OprType.ToString().Trim() + ")?", "Yes", "No"))
+                if (await Application.Current.MainPage.DisplayAlert("Confirmation", "Do you want to pullback this Punch (" + selectedEntry.FromDate.ToString().Trim() + " - " + selectedEntry.OprType.ToString().Trim() + ")?", "Yes", "No"))
                 {
                     // The history overlay is closed before the request, and GenerateRecords opens
                     // it again with the refreshed list.
                     overlayRegularizedLeaves.IsVisible = false;
-                    await GetRegularizedEntryAfterAlert(selectedLocation);
+                    await GetRegularizedEntryAfterAlert(selectedEntry);
                 }
             }
 
-            if (selectedLocation.Status.ToString().Trim() == "Rejected")
+            if (selectedEntry.Status.ToString().Trim() == "Rejected")
             {
-                if (await Application.Current.MainPage.DisplayAlert("Confirmation", "Do you want to delete the Rejected Punch (" + selectedLocation.FromDate.ToString().Trim() + " - " + selectedLocation.OprType.ToString().Trim() + ")?", "Yes", "No"))
+                if (await Application.Current.MainPage.DisplayAlert("Confirmation", "Do you want to delete the Rejected Punch (" + selectedEntry.FromDate.ToString().Trim() + " - " + selectedEntry.OprType.ToString().Trim() + ")?", "Yes", "No"))
                 {
                     overlayRegularizedLeaves.IsVisible = false;
-                    await GetRegularizedEntryAfterAlert(selectedLocation);
+                    await GetRegularizedEntryAfterAlert(selectedEntry);
                 }
             }
         }
 
-        async Task GetRegularizedEntryAfterAlert(objGetEmployeeReturn selectedLocation)
+        async Task GetRegularizedEntryAfterAlert(objGetEmployeeReturn selectedEntry)
         {
             StartProgressDialog("Please Wait", true);
             // Only a non-null reply counts as done; on null the list and overlay stay as they are.
-            if (await apl.RegularizeCancelSanctionRequest(selectedLocation.RecordId) != null)
+            if (await apl.RegularizeCancelSanctionRequest(selectedEntry.RecordId) != null)
             {
                 ObservableCollection<objGetEmployeeReturn> _RegularizedEntryList = await apl.Reg_GetManualSanctionEntry(sharedPref.EMPID.ToString());
                 if (_RegularizedEntryList != null)
@@ -418,7 +417,7 @@ namespace SmartLMS.Pages
                     // rewrites the dates in place; RegularizationEntryList keeps the objects as
                     // the service returned them.
                     GenerateRegularizedRecordsView(JsonConvert.DeserializeObject<ObservableCollection<objGetEmployeeReturn>>(sharedPref.serializedEmpRegularizedManualEntryList));
-                    await Application.Current.MainPage.DisplayAlert("Message", "Removed Successfully for " + selectedLocation.FromDate.ToString().Trim() + " - " + selectedLocation.OprType.ToString().Trim(), "OK");
+                    await Application.Current.MainPage.DisplayAlert("Message", "Removed Successfully for " + selectedEntry.FromDate.ToString().Trim() + " - " + selectedEntry.OprType.ToString().Trim(), "OK");
                     RegularizationEntryList = _RegularizedEntryList;
                 }
                 else
@@ -512,18 +511,18 @@ namespace SmartLMS.Pages
         {
             bool result = true;
             ErrorMessage = "";
-            if (string.IsNullOrEmpty(Convert.ToString(regularizeFromDate))) { ErrorMessage = "Please Select From Date"; result = false; return result; }
+            if (string.IsNullOrEmpty(regularizeFromDate)) { ErrorMessage = "Please Select From Date"; result = false; return result; }
 
-            if (string.IsNullOrEmpty(Convert.ToString(regularizeToDate))) { ErrorMessage = "Please Select To Date"; result = false; return result; }
+            if (string.IsNullOrEmpty(regularizeToDate)) { ErrorMessage = "Please Select To Date"; result = false; return result; }
 
             DateTime currentDate = DateTime.Now;
             // The dates hold no time of day, so today is allowed but tomorrow is not, even though
             // the pickers allow up to 12 months ahead.
-            if (DateTime.Parse(Convert.ToString(regularizeFromDate)) > currentDate) { ErrorMessage = "Cannot set future date in From Date"; result = false; return result; }
+            if (DateTime.Parse(regularizeFromDate) > currentDate) { ErrorMessage = "Cannot set future date in From Date"; result = false; return result; }
 
-            if (DateTime.Parse(Convert.ToString(regularizeToDate)) > currentDate) { ErrorMessage = "Cannot set future date in To Date"; result = false; return result; }
+            if (DateTime.Parse(regularizeToDate) > currentDate) { ErrorMessage = "Cannot set future date in To Date"; result = false; return result; }
 
-            if (DateTime.Parse(Convert.ToString(regularizeFromDate)) > DateTime.Parse(Convert.ToString(regularizeToDate))) { ErrorMessage = "Cannot set From Date greater than To Date"; result = false; return result; }
+            if (DateTime.Parse(regularizeFromDate) > DateTime.Parse(regularizeToDate)) { ErrorMessage = "Cannot set From Date greater than To Date"; result = false; return result; }
 
             if (string.IsNullOrEmpty(TimeTypeSelected)) { ErrorMessage = "Please Select Intime/Outtime"; result = false;return result; }
 
@@ -559,7 +558,7 @@ namespace SmartLMS.Pages
                 _autoSanctionedByWhom = Convert.ToInt32(sharedPref.EMPID.ToString());
             }
             string _fromdate = regularizeFromDate;
-            string _todate = Convert.ToString(regularizeToDate);
+            string _todate = regularizeToDate;
             string _typeToBeSet = ""; string _punchTimeIn1 = ""; string _punchTimeOut1 = ""; int _shiftId = 0;
             if (TimeTypeSelected == "INOUTTIME")
             {
@@ -611,9 +610,8 @@ namespace SmartLMS.Pages
                 }
             }
 
-            string _reason = Convert.ToString(EdittextLeaveReason.Text ?? string.Empty);
-            string result = await apl.Reg_IUManualSanctionEntry(_autoSanctionedByWhom.ToString(), _fromdate, _todate, _typeToBeSet, _reason, _punchTimeIn1, _punchTimeOut1, _shiftId, sharedPref.USERID.ToString());
-            return result;
+            string _reason = EdittextLeaveReason.Text ?? string.Empty;
+            return await apl.Reg_IUManualSanctionEntry(_autoSanctionedByWhom.ToString(), _fromdate, _todate, _typeToBeSet, _reason, _punchTimeIn1, _punchTimeOut1, _shiftId, sharedPref.USERID.ToString());
 
         }
     }

@@ -22,7 +22,7 @@ namespace SmartLMS.Pages
         {
             // The factory runs once for every cell the list creates, so each row gets its own grid
             // and labels. Nothing built here can be shared between rows.
-            DataTemplate TxnTemplate = new DataTemplate(() =>
+            DataTemplate timeCardRowTemplate = new DataTemplate(() =>
             {
 
                 // Eleven fixed columns of 100 units each make a row about 1100 units wide, plus
@@ -220,7 +220,7 @@ namespace SmartLMS.Pages
 
             // The template is returned rather than assigned here, so the caller decides which list
             // uses it.
-            return TxnTemplate;
+            return timeCardRowTemplate;
 
         }
     }

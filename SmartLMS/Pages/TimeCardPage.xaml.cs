@@ -224,17 +224,17 @@ namespace SmartLMS.Pages
             tappedItem.Name = "Tapped!!";
 
             //Looping in the list and getting that Emp ID
-            foreach (objGetEmployeeReturn empList in _objGetEmployeeReturn)
+            foreach (objGetEmployeeReturn employee in _objGetEmployeeReturn)
             {
-                string empname = empList.empdisplay.ToString().ToLower();
-                string tappedname = tappedItem.empdisplay.ToString().ToString().ToLower();
+                string empname = employee.empdisplay.ToString().ToLower();
+                string tappedname = tappedItem.empdisplay.ToString().ToLower();
 
                 // Matching is by case-insensitive display text, so only the tapped employee is
                 // applied and reloads the page.
                 if (empname == tappedname)
                 {
-                    sharedPref.SetSubEmpData(empList.empid, true);
-                    sharedPref.SetSubEmpNameForDisplay(empList.empdisplay);
+                    sharedPref.SetSubEmpData(employee.empid, true);
+                    sharedPref.SetSubEmpNameForDisplay(employee.empdisplay);
                     OnAppearing();
                 }
             }
