@@ -88,7 +88,7 @@ namespace SmartLMS.Pages.Unit
                     {
                         // Shown again because starting the progress dialog hid it.
                         StackLayout_listviewTeamApprovalList.IsVisible = true;
-                        List<LocationList> myArray = new List<LocationList>();
+                        List<LocationList> locations = new List<LocationList>();
 
                         foreach (var placemark in placemarks)
                         {
@@ -96,18 +96,18 @@ namespace SmartLMS.Pages.Unit
                             // Each non-empty part is followed by ", " and the thoroughfare by a
                             // space, and empty parts are dropped. For example, a feature "A",
                             // locality "B" and thoroughfare "C" give "A, B, C ".
-                            string fetaturename = (!String.IsNullOrEmpty(placemark.FeatureName)) ? Convert.ToString(placemark.FeatureName) + ", " : "";
-                            string fLocality = (!String.IsNullOrEmpty(placemark.Locality)) ? Convert.ToString(placemark.Locality) + ", " : "";
-                            string fPostalcode = (!String.IsNullOrEmpty(placemark.PostalCode)) ? Convert.ToString(placemark.PostalCode) + ", " : "";
-                            string fSubadminarea = (!String.IsNullOrEmpty(placemark.SubAdminArea)) ? Convert.ToString(placemark.SubAdminArea) + ", " : "";
-                            string fSublocality = (!String.IsNullOrEmpty(placemark.SubLocality)) ? Convert.ToString(placemark.SubLocality) + ", " : "";
-                            string fSubthroughfare = (!String.IsNullOrEmpty(placemark.SubThoroughfare)) ? Convert.ToString(placemark.SubThoroughfare) + ", " : "";
-                            string fThroughfare = (!String.IsNullOrEmpty(placemark.Thoroughfare)) ? Convert.ToString(placemark.Thoroughfare) + " " : "";
+                            string fetaturename = (!String.IsNullOrEmpty(placemark.FeatureName)) ? placemark.FeatureName + ", " : "";
+                            string fLocality = (!String.IsNullOrEmpty(placemark.Locality)) ? placemark.Locality + ", " : "";
+                            string fPostalcode = (!String.IsNullOrEmpty(placemark.PostalCode)) ? placemark.PostalCode + ", " : "";
+                            string fSubadminarea = (!String.IsNullOrEmpty(placemark.SubAdminArea)) ? placemark.SubAdminArea + ", " : "";
+                            string fSublocality = (!String.IsNullOrEmpty(placemark.SubLocality)) ? placemark.SubLocality + ", " : "";
+                            string fSubthroughfare = (!String.IsNullOrEmpty(placemark.SubThoroughfare)) ? placemark.SubThoroughfare + ", " : "";
+                            string fThroughfare = (!String.IsNullOrEmpty(placemark.Thoroughfare)) ? placemark.Thoroughfare + " " : "";
 
 
 
 
-                            myArray.Add(new LocationList
+                            locations.Add(new LocationList
                             {
                                 locationname = fetaturename + fLocality + fPostalcode + fSubadminarea + fSublocality + fSubthroughfare + fThroughfare
 
@@ -115,7 +115,7 @@ namespace SmartLMS.Pages.Unit
 
 
                         }
-                        PlacemarkListview.ItemsSource = myArray;
+                        PlacemarkListview.ItemsSource = locations;
                         PlacemarkListview.IsVisible = true;
                     }
 
@@ -211,7 +211,7 @@ namespace SmartLMS.Pages.Unit
                 string loginId = sharedPref.EMPID;
                 // Both coordinates and the address come from the last location load; the geotag is
                 // keyed by EMPID.
-                var status = await apl.SetGeoTagRecord(loginId, Convert.ToString(dataItem.locationname), tempLatitude, tempLongitude, spunch, scurrentDate);
+                var status = await apl.SetGeoTagRecord(loginId, dataItem.locationname, tempLatitude, tempLongitude, spunch, scurrentDate);
                 StartProgressDialog("", false);
                 // The attendance punch is sent only after the geotag reports "Success". The page
                 // closes only when both calls report "Success".

@@ -44,8 +44,8 @@ namespace SmartLMS.Pages.Unit
 
             // The DataRow objects themselves become the items, so the bindings in LoadDataTemplate
             // resolve against DataRow and not against a typed model.
-            List<DataRow> myPeople = data.AsEnumerable().ToList();
-            listview1.ItemsSource = myPeople;
+            List<DataRow> detailRows = data.AsEnumerable().ToList();
+            listview1.ItemsSource = detailRows;
         }
 
         /// <summary>
@@ -269,13 +269,13 @@ namespace SmartLMS.Pages.Unit
             // rows.
             var emp = FormsApp.Common.SmartAppData.RecoRegUserData;
             // The month is the current one, so the page reads and writes this month's table.
-            string _selecteDate = DateTime.Today.ToString("yyyy-MM-dd");
+            string todayDate = DateTime.Today.ToString("yyyy-MM-dd");
 
             // The table name is built as month then year, so "2021-12-31" gives "TIME122021"
             // (Substring(5,2) = "12", Substring(0,4) = "2021"). The same expression is repeated in
             // the update and in the activity insert, so all three must change together if the date
             // format changes.
-            query = "select * from TIME"+_selecteDate.Substring(5,2)+_selecteDate.Substring(0, 4)+" where EMPCODE in (select EMPCODE from REPORTING_LIST where HOD = '" + SqlText(emp.EMPCODE) + "' and WRKTYPE = 'OVT')" ;
+            query = "select * from TIME"+todayDate.Substring(5,2)+todayDate.Substring(0, 4)+" where EMPCODE in (select EMPCODE from REPORTING_LIST where HOD = '" + SqlText(emp.EMPCODE) + "' and WRKTYPE = 'OVT')" ;
 
             ds = SmartMIS.ReturnSQLDataSet(query);
 
@@ -383,11 +383,11 @@ namespace SmartLMS.Pages.Unit
                 // Each employee gets one command string holding an UPDATE and an INSERT separated
                 // by ';'. The activity row is therefore only written together with that employee's
                 // update, never on its own.
-                query = "Update TIME" + _selecteDate.Substring(5, 2) + _selecteDate.Substring(0, 4) 
+                query = "Update TIME" + todayDate.Substring(5, 2) + todayDate.Substring(0, 4) 
                     + " set DAY01OT='" + DAY01OT + "',DAY02OT='" + DAY02OT + "',DAY03OT='" + DAY03OT + "',DAY04OT='" + DAY04OT + "',DAY05OT='" + DAY05OT + "',DAY06OT='" + DAY06OT + "',DAY07OT='" + DAY07OT + "',DAY08OT='" + DAY08OT + "',DAY09OT='" + DAY09OT + "',DAY10OT='" + DAY10OT + "',DAY11OT='" + DAY11OT + "',DAY12OT='" + DAY12OT + "',DAY13OT='" + DAY13OT + "',DAY14OT='" + DAY14OT + "',DAY15OT='" + DAY15OT + "',DAY16OT='" + DAY16OT + "',DAY17OT='" + DAY17OT + "',DAY18OT='" + DAY18OT + "',DAY19OT='" + DAY19OT + "',DAY20OT='" + DAY20OT + "',DAY21OT='" + DAY21OT + "',DAY22OT='" + DAY22OT + "',DAY23OT='" + DAY23OT + "',DAY24OT='" + DAY24OT + "',DAY25OT='" + DAY25OT + "',DAY26OT='" + DAY26OT + "',DAY27OT='" + DAY27OT + "',DAY28OT='" + DAY28OT + "',DAY29OT='" + DAY29OT + "',DAY30OT='" + DAY30OT + "',DAY31OT='" + DAY31OT + "',DAY01SS='" + DAY01SS + "',DAY02SS='" + DAY02SS + "',DAY03SS='" + DAY03SS + "',DAY04SS='" + DAY04SS + "',DAY05SS='" + DAY05SS + "',DAY06SS='" + DAY06SS + "',DAY07SS='" + DAY07SS + "',DAY08SS='" + DAY08SS + "',DAY09SS='" + DAY09SS + "',DAY10SS='" + DAY10SS + "',DAY11SS='" + DAY11SS + "',DAY12SS='" + DAY12SS + "',DAY13SS='" + DAY13SS + "',DAY14SS='" + DAY14SS + "',DAY15SS='" + DAY15SS + "',DAY16SS='" + DAY16SS + "',DAY17SS='" + DAY17SS + "',DAY18SS='" + DAY18SS + "',DAY19SS='" + DAY19SS + "',DAY20SS='" + DAY20SS + "',DAY21SS='" + DAY21SS + "',DAY22SS='" + DAY22SS + "',DAY23SS='" + DAY23SS + "',DAY24SS='" + DAY24SS + "',DAY25SS='" + DAY25SS + "',DAY26SS='" + DAY26SS + "',DAY27SS='" + DAY27SS + "',DAY28SS='" + DAY28SS + "',DAY29SS='" + DAY29SS + "',DAY30SS='" + DAY30SS + "',DAY31SS='" + DAY31SS + "',DAY01STAT='" + DAY01STAT + "',DAY02STAT='" + DAY02STAT + "',DAY03STAT='" + DAY03STAT + "',DAY04STAT='" + DAY04STAT + "',DAY05STAT='" + DAY05STAT + "',DAY06STAT='" + DAY06STAT + "',DAY07STAT='" + DAY07STAT + "',DAY08STAT='" + DAY08STAT + "',DAY09STAT='" + DAY09STAT + "',DAY10STAT='" + DAY10STAT + "',DAY11STAT='" + DAY11STAT + "',DAY12STAT='" + DAY12STAT + "',DAY13STAT='" + DAY13STAT + "',DAY14STAT='" + DAY14STAT + "',DAY15STAT='" + DAY15STAT + "',DAY16STAT='" + DAY16STAT + "',DAY17STAT='" + DAY17STAT + "',DAY18STAT='" + DAY18STAT + "',DAY19STAT='" + DAY19STAT + "',DAY20STAT='" + DAY20STAT + "',DAY21STAT='" + DAY21STAT + "',DAY22STAT='" + DAY22STAT + "',DAY23STAT='" + DAY23STAT + "',DAY24STAT='" + DAY24STAT + "',DAY25STAT='" + DAY25STAT + "',DAY26STAT='" + DAY26STAT + "',DAY27STAT='" + DAY27STAT + "',DAY28STAT='" + DAY28STAT + "',DAY29STAT='" + DAY29STAT + "',DAY30STAT='" + DAY30STAT + "',DAY31STAT='" + DAY31STAT
                     + "' where EMPCODE = '" + SqlText(row["EMPCODE"].ToString()) 
                     + "'; insert into RECO_REGULARIZATION_activity (Activity, ToTable, ToCol, ToColData_Old, ToColData_New" + ", ColKeyValue, Notes, CurrentValue, ModifiedBy, ModifiedDate, pageCode)" +
-                                "VALUES('Recommended for regularization by department','TIME"+_selecteDate.Substring(5, 2) + _selecteDate.Substring(0, 4) +"','DAYXXOT','" + DAY01OT + "','" + DAY20OT + "','EMPCODE=''" + SqlText(row["EMPCODE"].ToString()) + "'''"
+                                "VALUES('Recommended for regularization by department','TIME"+todayDate.Substring(5, 2) + todayDate.Substring(0, 4) +"','DAYXXOT','" + DAY01OT + "','" + DAY20OT + "','EMPCODE=''" + SqlText(row["EMPCODE"].ToString()) + "'''"
                                 +", ''" +", '" + DAY20OT + "','" + SqlText(FormsApp.Common.SmartAppData.RecoRegUserData.EMPCODE) + "', dateadd(minute, 210, GETUTCDATE())" + ", 'D2');";
             
 

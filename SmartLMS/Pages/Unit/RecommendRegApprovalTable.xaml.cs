@@ -32,9 +32,9 @@ namespace SmartLMS.Pages.Unit
             {
                 DisplayError("This form is for Recommend purpose only", true);
             }
-            InitializeControlsForRecommendLeaveApproval();
+            InitializeControlsForRecommendRegApproval();
         }
-        private async void InitializeControlsForRecommendLeaveApproval()
+        private async void InitializeControlsForRecommendRegApproval()
         {
             StartProgressDialog
              ("Please wait", true);
@@ -56,22 +56,22 @@ namespace SmartLMS.Pages.Unit
         /// </summary>
         private async Task<bool> GetPendingRecREGApproval()
         {
-            var recevent = await apl.GetPendingRecREGApproval(sharedPref.EMPID);
-            if (recevent != null && recevent.Count() > 0)
+            var pendingList = await apl.GetPendingRecREGApproval(sharedPref.EMPID);
+            if (pendingList != null && pendingList.Count() > 0)
             {
                 // The dates are rewritten in place before the list is bound, so the table shows
                 // "dd-MMM-yyyy" text. The tap handler later parses FromDate back from this
                 // formatted text.
-                GenerateRA1PendingLeaveApproval(recevent);
+                GenerateRA1PendingRegApproval(pendingList);
                 HeaderLabel.Text = "Select to Approve/Reject Leave";
 
-                listviewRecREGApprovalList.ItemsSource = recevent;
+                listviewRecREGApprovalList.ItemsSource = pendingList;
                 listviewRecREGApprovalList.IsVisible = true;
                 StackLayout_listviewRecREGApprovalList.IsVisible = true;
                 // Row height is fixed at 40 in the markup, so 5 pending items give a list height
                 // of 5 × 40 = 200. The list sits inside a two-way ScrollView, so it is sized
                 // explicitly to show every row without scrolling of its own.
-                listviewRecREGApprovalList.HeightRequest = (recevent.Count()* listviewRecREGApprovalList.RowHeight);
+                listviewRecREGApprovalList.HeightRequest = (pendingList.Count()* listviewRecREGApprovalList.RowHeight);
                 return true;
             }
             else
@@ -86,7 +86,7 @@ namespace SmartLMS.Pages.Unit
         /// Converts FromDate and CreatedDate to "dd-MMM-yyyy" display strings. For example, a value
         /// parsing to 5 March 2024 becomes "05-Mar-2024".
         /// </summary>
-        private void GenerateRA1PendingLeaveApproval(List<objGetEmployeeReturn> listPendingRECREGApproval)
+        private void GenerateRA1PendingRegApproval(List<objGetEmployeeReturn> listPendingRECREGApproval)
         {
             foreach (var item in listPendingRECREGApproval)
             {
@@ -134,16 +134,16 @@ namespace SmartLMS.Pages.Unit
             if (options == "Approve")
             {
                 StartProgressDialog("Please Wait", true);
-                var reccln = await apl.RegApprovalREC_ApproveReject(selecteditem.RecordId, selecteditem.empid, "Sanction", sharedPref.USERID, "");
+                var result = await apl.RegApprovalREC_ApproveReject(selecteditem.RecordId, selecteditem.empid, "Sanction", sharedPref.USERID, "");
                 StartProgressDialog("Please Wait", false);
                 // When the call returns null, the list is not reloaded.
-                if (reccln != null)
+                if (result != null)
                 {
 
                     // The reload is not awaited, so the result alert can appear while the list is
                     // still refreshing behind it.
-                    InitializeControlsForRecommendLeaveApproval();
-                    await this.DisplayAlert("Sanction Update", reccln, "OK");
+                    InitializeControlsForRecommendRegApproval();
+                    await this.DisplayAlert("Sanction Update", result, "OK");
                 }
             }
             else if (options == "Reject")
@@ -166,13 +166,13 @@ namespace SmartLMS.Pages.Unit
             if (!String.IsNullOrEmpty(TextBoxRejectReason.Text))
             {
                 StartProgressDialog("Please Wait", true);
-                var reccln = await apl.RegApprovalREC_ApproveReject(RejectReason_RecordEntryId, RejectReason_empid, "Reject", sharedPref.USERID, TextBoxRejectReason.Text);
+                var result = await apl.RegApprovalREC_ApproveReject(RejectReason_RecordEntryId, RejectReason_empid, "Reject", sharedPref.USERID, TextBoxRejectReason.Text);
                 StartProgressDialog("Please Wait", false);
-                if (reccln != null)
+                if (result != null)
                 {
-                    InitializeControlsForRecommendLeaveApproval();
+                    InitializeControlsForRecommendRegApproval();
 
-                    await this.DisplayAlert("Reject Update", reccln, "OK");
+                    await this.DisplayAlert("Reject Update", result, "OK");
                     overlayRejectReason.IsVisible = false;
                     // The ids are cleared only after a non-null reply. On failure the overlay
                     // stays open with its ids intact, so the user can retry.

@@ -389,8 +389,7 @@ namespace SmartLMS.Pages.Unit
 
 					// The ListView needs a Cell from a template, so the grid is wrapped in a
 					// ViewCell. Returning the bare grid would not work as a list item.
-					var returnCell = new ViewCell { View = Grid1 };
-					return returnCell;
+					return new ViewCell { View = Grid1 };
 			});
 		// Callers receive the template itself, not a built row. Each call creates a new
 		// DataTemplate, but the rows it produces are all the same.

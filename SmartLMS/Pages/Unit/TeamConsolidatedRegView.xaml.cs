@@ -63,15 +63,15 @@ namespace SmartLMS.Pages.Unit
             // and year, such as "Mar 2024", and the month name follows the current culture.
             DateTime monthYear = new DateTime(year, month, 1);
             string MonthYear = monthYear.ToString("MMM yyyy");
-            ObservableCollection<objConsolidatedLeaveView> GetConsolidatedLeaveViewList = await apl.GetEmpUnderHOD_ConsolidatedRegularizationView(sharedPref.EMPID, MonthYear);
-            if (GetConsolidatedLeaveViewList != null && GetConsolidatedLeaveViewList.Count > 0)
+            ObservableCollection<objConsolidatedLeaveView> consolidatedRegList = await apl.GetEmpUnderHOD_ConsolidatedRegularizationView(sharedPref.EMPID, MonthYear);
+            if (consolidatedRegList != null && consolidatedRegList.Count > 0)
             {
                 MainHeaderLabel.Text = "Consolidated Regularization View" + " : " + monthYear.ToString("MMM") + " " + Convert.ToString(year);
                 ConsolidatedLeaveLayout.IsVisible = true;
-                listviewRECConsolidatedRegList.ItemsSource = GetConsolidatedLeaveViewList;
+                listviewRECConsolidatedRegList.ItemsSource = consolidatedRegList;
                 // The list is sized to its rows so the enclosing layout shows every entry without
                 // inner scrolling; for 5 entries at a row height of 40 the request is 200.
-                listviewRECConsolidatedRegList.HeightRequest = Convert.ToInt32(GetConsolidatedLeaveViewList.Count()) * listviewRECConsolidatedRegList.RowHeight;
+                listviewRECConsolidatedRegList.HeightRequest = consolidatedRegList.Count() * listviewRECConsolidatedRegList.RowHeight;
                 return true;
             }
             else

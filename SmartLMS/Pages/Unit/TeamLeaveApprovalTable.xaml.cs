@@ -67,16 +67,16 @@ namespace SmartLMS.Pages.Unit
                 return false;
             }
         }
-        private void GenerateTeamPendingLeaveApproval(List<objGetEmployeeReturn> listRA1PendingLeaveApproval)
+        private void GenerateTeamPendingLeaveApproval(List<objGetEmployeeReturn> listPendingLeaveApproval)
         {
-            foreach (var v in listRA1PendingLeaveApproval)
+            foreach (var item in listPendingLeaveApproval)
             {
                 // Dates are rewritten in place as text like "05-Jan-2024". The tap handler parses
                 // them back with Convert.ToDateTime, so this format must stay parseable under the
                 // device culture.
-                v.Appdate = Convert.ToDateTime(v.Appdate).ToString("dd-MMM-yyyy");
-                v.FromDate = Convert.ToDateTime(v.FromDate).ToString("dd-MMM-yyyy");
-                v.ToDate = Convert.ToDateTime(v.ToDate).ToString("dd-MMM-yyyy");
+                item.Appdate = Convert.ToDateTime(item.Appdate).ToString("dd-MMM-yyyy");
+                item.FromDate = Convert.ToDateTime(item.FromDate).ToString("dd-MMM-yyyy");
+                item.ToDate = Convert.ToDateTime(item.ToDate).ToString("dd-MMM-yyyy");
             }
         }
         /// <summary>
@@ -109,11 +109,11 @@ namespace SmartLMS.Pages.Unit
         private async void listviewTeamApprovalList_ItemTapped(object sender, ItemTappedEventArgs e)
         {
             var selecteditem = e.Item as objGetEmployeeReturn;
-            string data = await DisplayActionSheet("Approve " + selecteditem.Name + " Leave from (" + Convert.ToDateTime(selecteditem.FromDate).ToString("dd-MM-yyyy") + ") To (" + Convert.ToDateTime(selecteditem.ToDate).ToString("dd-MM-yyyy") + ")",
+            string action = await DisplayActionSheet("Approve " + selecteditem.Name + " Leave from (" + Convert.ToDateTime(selecteditem.FromDate).ToString("dd-MM-yyyy") + ") To (" + Convert.ToDateTime(selecteditem.ToDate).ToString("dd-MM-yyyy") + ")",
                 null,null, "Approve", "Reject", "Cancel");
             // Cancel or dismissing the sheet returns another value or null, and the tap is
             // ignored.
-            if (data == "Approve")
+            if (action == "Approve")
             {
                 StartProgressDialog("Please Wait", true);
                 var result = await apl.HODApproveRejectLeave(selecteditem.LeaveEntryId, selecteditem.empid, "", "Sanction");
@@ -126,7 +126,7 @@ namespace SmartLMS.Pages.Unit
                     await DisplayAlert("Sanction Update", result, "OK");
                 }
             }
-            else if (data == "Reject") // if calnceled not do anything
+            else if (action == "Reject") // if calnceled not do anything
             {
                 overlayRejectReason.IsVisible = true;
                 LabelRejectReason.Text = selecteditem.Name + " Leave from (" + Convert.ToDateTime(selecteditem.FromDate).ToString("dd-MM-yyyy") + ") To (" + Convert.ToDateTime(selecteditem.ToDate).ToString("dd-MM-yyyy") + ")";

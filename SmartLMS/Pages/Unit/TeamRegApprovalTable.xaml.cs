@@ -112,7 +112,7 @@ namespace SmartLMS.Pages.Unit
             objGetEmployeeReturn selecteditem = e.Item as objGetEmployeeReturn;
             // The action sheet returns the tapped button's text. Cancel or a dismissal matches
             // neither branch, so nothing happens.
-            string action = await DisplayActionSheet("Approve " + selecteditem.Name + ", From  : " + Convert.ToDateTime(selecteditem.FromDate).ToString("dd-MM-yyyy") + ", OprType : " + Convert.ToString(selecteditem.OprType), null, null, "Approve", "Reject", "Cancel");
+            string action = await DisplayActionSheet("Approve " + selecteditem.Name + ", From  : " + Convert.ToDateTime(selecteditem.FromDate).ToString("dd-MM-yyyy") + ", OprType : " + selecteditem.OprType, null, null, "Approve", "Reject", "Cancel");
             if (action == "Approve")
             {
                 StartProgressDialog("Please Wait", true);
@@ -131,7 +131,7 @@ namespace SmartLMS.Pages.Unit
                 // A rejection needs a written reason, so it is finished later from the overlay's
                 // Reject button rather than here.
                 overlayRejectReason.IsVisible = true;
-                LabelRejectReason.Text = selecteditem.Name + " From : " + Convert.ToDateTime(selecteditem.FromDate).ToString("dd-MM-yyyy") + ", OprType : " + Convert.ToString(selecteditem.OprType);
+                LabelRejectReason.Text = selecteditem.Name + " From : " + Convert.ToDateTime(selecteditem.FromDate).ToString("dd-MM-yyyy") + ", OprType : " + selecteditem.OprType;
                 TextBoxRejectReason.Placeholder = "Enter Reject Reason";
                 TextBoxRejectReason.Text = string.Empty;
                 // These values are kept on the page so ButtonRejectReason_Clicked can send them
